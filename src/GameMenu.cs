@@ -93,7 +93,7 @@ public class GameMenu : MonoBehaviour
         instance.overkill.Show(killCount);
     }
 
-    public static void UpdateResources(Cash addedResources)
+    public static void UpdateResources(Cash addedResources = null)
     {
         if (addedResources == null)
         {

@@ -624,55 +624,12 @@ public delegate void OnWaveStartAction(Wave wave);
 
 public delegate void OnSpawnAction();
 
-// event for drop capture
-public delegate void OnTake(Drop sender);
 
 public delegate void RecycleDelegate(RecyclableObject obj);
 
 public delegate void ParameterAction(float t);
 
-public enum SoundGroup {
-	None = 0,
-                         
-	CatapultBaseHit = 1,
-	RocketHit = 2,
-	BulletHit = 3,
-	
-	VoiceGotHitKamikadze = 4,
-	VoiceGotHitScorpion = 5,
-	VoiceGotHitSnake = 6,
-	VoiceGotHitGolem = 7,
-	VoiceGotHitScreamer = 8,
-	VoiceGotHitCatapult = 9,
-	VoiceGotHitBreeder = 10,
-	VoiceGotHitEgg = 11,
-	VoiceGotHitWormBullet = 12,
-	VoiceGotHitFrog = 13,
-	VoiceGotHitIceRock = 14,
-	VoiceGotHitHardRock = 15,
-	
-	AttackScorpion = 16,
-	AttackScorpionCapral = 17,
-	AttackSnake = 18,
-	AttackGolem = 19,
-	AttackScreamer = 20,
-	AttackCatapult = 21,
-	AttackBreeder = 22,
-	AttackFrog = 23,
-	
-	GoldPickUp = 24,
-	
-	Test = 200,
-}
 
-public enum UISound {
-	MinorClick = 0,
-	MajorClick = 1,
-	Purchase = 2,
-	Unlock = 3,
-	Upgrade = 4,
-	PowerNotReady = 5
-}
 
 public enum WeaponType {
 	Rifle = 0,
@@ -847,7 +804,9 @@ public enum BuyPackage {
 	SmallCrystal,
 	NormalCrystal,
 	BigCrystal,
-	GiantCrystal
+	GiantCrystal,
+
+	GoldX2Offer = 10
 }
 
 public enum MainMenuState {
@@ -865,7 +824,6 @@ struct ABCDStruct {
 }
 
 namespace FiniteStateMachine {
-	public delegate void Action();
 	public delegate void OnLogMessage(string message);
 	public delegate bool Condition();
 }
