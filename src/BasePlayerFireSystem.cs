@@ -43,7 +43,7 @@ public abstract class BasePlayerFireSystem : FireSystem
 		canon.transform.rotation = Util.Rotation(direction);
 	}
 
-	public override void StartFire(float delay)
+	public override void StartFire(float delay = 0)
 	{
 		if (!isFiring)
 		{

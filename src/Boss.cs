@@ -1,5 +1,18 @@
 using UnityEngine;
 
+/// <summary>
+/// A boss shows its life on the wave progress bar and is never pushed back.
+/// </summary>
+public class Boss : Enemy
+{
+	protected override void UpdateLife()
+	{
+		if (GameMenu.instance == null) return;
+		GameMenu.instance.bossIcon.gameObject.SetActive(true);
+		GameMenu.SetWaveProgress(Mathf.Clamp01(hp / MaxHp));
+	}
+}
+
 public class WormBoss : Boss
 {
 	private const float attackCooldown = 12f;

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+// Plays a script of steps, one per line, as a player on a device would:
+//   load <Scene> | level <file.json> | touch <x> <y> | release | tap|press|unpress <Object> | run <seconds> | print
+// Usage: dotnet run --project example -- <script> [--prefs <file>]
+static class Program {
+	static int Main(string[] args) {
+		if (args.Length == 0) {
+			Console.WriteLine("usage: <script> [--prefs <file>]");
+			return 1;
+		}
+		var i = Array.IndexOf(args, "--prefs");
+		var prefs = i >= 0 && i + 1 < args.Length ? args[i + 1] : null;
+		if (prefs != null && File.Exists(prefs))
+			PlayerPrefs.Import(File.ReadAllText(prefs));
+		Engine.onLog = Console.WriteLine;
+		Host.Setup();
+		foreach (var raw in File.ReadAllLines(args[0])) {
+			var line = raw.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				continue;
+			Console.WriteLine("> " + line);
+			Play(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+		}
+		if (prefs != null)
+			File.WriteAllText(prefs, PlayerPrefs.Export());
+		return 0;
+	}
+
+	static void Play(string[] s) {
+		switch (s[0]) {
+			case "load": Host.Load(s[1]); break;
+			case "level": Host.StartLevel(Host.ReadLevel(File.ReadAllText(s[1]))); break;
+			case "touch": Host.Touch(new Vector3(F(s[1]), F(s[2]), 0)); break;
+			case "release": Host.Release(); break;
+			case "tap": Host.Send(s[1], "OnClick", null); break;
+			case "press": Host.Send(s[1], "OnPress", true); break;
+			case "unpress": Host.Send(s[1], "OnPress", false); break;
+			case "run": Engine.Run(F(s[1])); break;
+			case "print": Print(); break;
+			default: Console.WriteLine("unknown step: " + s[0]); break;
+		}
+	}
+
+	static float F(string s) {
+		return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	static void Print() {
+		Console.WriteLine("  scene " + Application.loadedLevelName + ", time " + Time.time.ToString("0.0"));
+		foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
+				Console.WriteLine("  [" + label.name + "] " + label.text.Replace("\n", " | "));
+		var cash = AccountState.Cash;
+		Console.WriteLine("  cash: gold " + cash.gold + ", crystal " + cash.crystal);
+		var level = Host.level as ProgressLevel;
+		Console.Write("  level progress " + AccountState.LevelProgress);
+		Console.WriteLine(level == null ? "" : ", level " + level.ShortName + " stars " + AccountState.GetStars(level.progressLevel));
+		if (Base.instance != null)
+			Console.WriteLine("  base: life " + Base.instance.life + "/" + Base.instance.maxLife + ", mana " + Mathf.RoundToInt(Base.instance.mana) + "/" + Base.instance.maxMana);
+		var alive = Enemy.all.Where(e => !e.IsDead).ToList();
+		Console.WriteLine("  enemies alive: " + alive.Count);
+		foreach (var e in alive)
+			Console.WriteLine("    " + e.type + " hp " + Mathf.RoundToInt(e.hp) + " x " + Mathf.RoundToInt(e.transform.position.x));
+	}
+}
