@@ -9,9 +9,11 @@ public static class Prefabs {
 	public static GameObject gold, crystal, elixir, message, pointer;
 
 	public static void Register() {
-		Enemy<MeleeEnemy>(MobType.Scorpion, 20, 5, 1, 60, 10, SoundGroup.AttackScorpion, SoundGroup.VoiceGotHitScorpion);
-		Enemy<MeleeEnemy>(MobType.Snake, 30, 10, 1, 90, 15, SoundGroup.AttackSnake, SoundGroup.VoiceGotHitSnake);
-		var golem = Enemy<Golem>(MobType.Golem, 120, 20, 5, 30, 40, SoundGroup.AttackGolem, SoundGroup.VoiceGotHitGolem);
+		Enemy<MeleeEnemy>(MobType.Scorpion, 20, 2, 1, 60, 10, SoundGroup.AttackScorpion, SoundGroup.VoiceGotHitScorpion);
+		Enemy<MeleeEnemy>(MobType.Snake, 30, 4, 1, 90, 15, SoundGroup.AttackSnake, SoundGroup.VoiceGotHitSnake);
+		var golem = Enemy<Golem>(MobType.Golem, 120, 10, 5, 30, 40, SoundGroup.AttackGolem, SoundGroup.VoiceGotHitGolem);
+		// The big one often leaves a crystal.
+		golem.customRates = new[] { new BaseDropRate(DropType.Crystals, 0.5f) };
 		Host.Obj("Ground", golem.transform.FindChild("GotHit"));
 		foreach (var id in new[] { "rifle", "towers" })
 			Weapon(id);

@@ -54,6 +54,9 @@ static class Program {
 		foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
 				Console.WriteLine("  [" + label.name + "] " + label.text.Replace("\n", " | "));
+		foreach (var sprite in UnityEngine.Object.FindObjectsOfType<UISprite>())
+			if (sprite.gameObject.activeInHierarchy && !string.IsNullOrEmpty(sprite.spriteName) && sprite.color.a > 0)
+				Console.WriteLine("  [" + sprite.name + "] (" + sprite.spriteName + ")");
 		var cash = AccountState.Cash;
 		Console.WriteLine("  cash: gold " + cash.gold + ", crystal " + cash.crystal);
 		var level = Host.level as ProgressLevel;
@@ -64,6 +67,6 @@ static class Program {
 		var alive = Enemy.all.Where(e => !e.IsDead).ToList();
 		Console.WriteLine("  enemies alive: " + alive.Count);
 		foreach (var e in alive)
-			Console.WriteLine("    " + e.type + " hp " + Mathf.RoundToInt(e.hp) + " x " + Mathf.RoundToInt(e.transform.position.x));
+			Console.WriteLine("    " + e.type + " hp " + Mathf.RoundToInt(e.hp) + " at " + Mathf.RoundToInt(e.transform.position.x) + "," + Mathf.RoundToInt(e.transform.position.y));
 	}
 }

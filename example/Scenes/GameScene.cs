@@ -112,7 +112,12 @@ public static class GameScene {
 
 		menu.overkill = Host.Add<UIOverKill>("Overkill", t);
 		menu.overkill.sprite = menu.overkill.gameObject.AddComponent<UISprite>();
-		menu.overkill.tweens = new UITweener[] { Ui.Tween<TweenScale>(menu.overkill.gameObject), Ui.Tween<TweenAlpha>(menu.overkill.gameObject) };
+		var fade = Ui.Tween<TweenAlpha>(menu.overkill.gameObject);
+		fade.to = 0;
+		fade.duration = 3;
+		var pop = Ui.Tween<TweenScale>(menu.overkill.gameObject);
+		pop.from = new Vector3(2, 2, 1);
+		menu.overkill.tweens = new UITweener[] { pop, fade };
 		menu.overkill.voices = new[] { "GoodJob", "Brutal", "KillingSpree", "Unstopable", "MonsterKill", "Insane", "Rampage", "Godlike" }
 			.Select(Prefabs.Sound).ToArray();
 
