@@ -20,8 +20,13 @@ public static class Host {
 			return;
 		ready = true;
 		Prefabs.Register();
+		PowerPrefabs.Register();
 		Engine.RegisterScene("Game", GameScene.Build);
 		Engine.RegisterScene("MainMenu", MainMenuScene.Build);
+		MovementPrefabs.Register();
+		Engine.RegisterScene("Movement", MovementScene.Build);
+		Engine.RegisterScene("Survival", SurvivalScene.Build);
+		Engine.RegisterScene("Intro", IntroScene.Build);
 	}
 
 	/// <summary>
@@ -71,10 +76,12 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// Holds a finger (and the mouse button) on a world point.
+	/// Holds a finger (and the mouse button) on a point of the screen, in world units from its
+	/// centre: the world point while the camera is at the origin (a scouting level scrolls it).
 	/// </summary>
-	public static void Touch(Vector3 world) {
-		touch = Camera.main.WorldToScreenPoint(world);
+	public static void Touch(Vector3 point) {
+		var camera = Camera.main.transform.position;
+		touch = Camera.main.WorldToScreenPoint(point + new Vector3(camera.x, camera.y));
 		Input.SetTouches(new Vector2(touch.x, touch.y));
 		Input.SetMouse(touch, true);
 	}

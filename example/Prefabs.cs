@@ -11,10 +11,7 @@ public static class Prefabs {
 	public static void Register() {
 		Enemy<MeleeEnemy>(MobType.Scorpion, 20, 2, 1, 60, 10, SoundGroup.AttackScorpion, SoundGroup.VoiceGotHitScorpion);
 		Enemy<MeleeEnemy>(MobType.Snake, 30, 4, 1, 90, 15, SoundGroup.AttackSnake, SoundGroup.VoiceGotHitSnake);
-		var golem = Enemy<Golem>(MobType.Golem, 120, 10, 5, 30, 40, SoundGroup.AttackGolem, SoundGroup.VoiceGotHitGolem);
-		// The big one often leaves a crystal.
-		golem.customRates = new[] { new BaseDropRate(DropType.Crystals, 0.5f) };
-		Host.Obj("Ground", golem.transform.FindChild("GotHit"));
+		EnemyPrefabs.Register();
 		foreach (var id in new[] { "rifle", "towers" })
 			Weapon(id);
 		gold = Drop<Drop>("Gold");
@@ -40,7 +37,7 @@ public static class Prefabs {
 	/// <summary>
 	/// A plain walker: clips of one second, the blow halfway through the attack.
 	/// </summary>
-	static T Enemy<T>(MobType type, float life, float strength, float constitution, float speed, float gold,
+	public static T Enemy<T>(MobType type, float life, float strength, float constitution, float speed, float gold,
 		SoundGroup attack, SoundGroup hit) where T : Enemy {
 		var enemy = Prefab<T>(type.ToString());
 		var go = enemy.gameObject;
@@ -76,7 +73,7 @@ public static class Prefabs {
 	/// <summary>
 	/// The gun's barrel with its shell emitter, and its raycast bullet.
 	/// </summary>
-	static void Weapon(string id) {
+	public static void Weapon(string id) {
 		var canon = Engine.Prefab("Weapon " + id);
 		Host.Add<ParticleSystem>("Shells", canon.transform);
 		Engine.RegisterResource("Weapons/" + id, canon);
@@ -99,15 +96,16 @@ public static class Prefabs {
 	/// Gold and crystals wait for the throw before they can be taken; the elixir blinks out if
 	/// nobody taps it.
 	/// </summary>
-	static GameObject Drop<T>(string name) where T : Drop {
+	public static GameObject Drop<T>(string name) where T : Drop {
 		var drop = Prefab<T>(name);
 		drop.gameObject.AddComponent<exSprite>();
 		drop.pickUpSound = Sound(name);
 		if (drop is Elixir e) {
 			e.gameObject.AddComponent<MeshRenderer>();
-			e.lifetime = 8;
-			e.nextBlinkTime = 3;
-			e.blinkInterval = 0.25f;
+			// Its lifetime runs down twice a frame (Elixir's Update and Drop's): 8 s, blinking for the last 3.
+			e.lifetime = 16;
+			e.nextBlinkTime = 6;
+			e.blinkInterval = 0.5f;
 			var glow = Host.Add<ParticleSystem>("Glow", e.transform);
 			glow.gameObject.AddComponent<MeshRenderer>();
 			e.effects = new[] { glow };

@@ -48,11 +48,12 @@ public class AutoFireSystem : BasePlayerFireSystem
 			return -5f;
 
 		// Enemies spawned under 2 seconds ago rank lowest of all.
-		if (enemy.spawnTime < 2f)
+		float age = Time.time - enemy.spawnTime;
+		if (age < 2f)
 			return -10f;
 
 		if (enemy is Kamikadze)
-			return 100f + enemy.spawnTime;
+			return 100f + age;
 		
 		float verticalDist = WorldRoot.H / 8f;
 		// koeff is 1 within H/8 of the turret's height and falls with distance, e.g. 0.5 at H/4.
@@ -69,8 +70,8 @@ public class AutoFireSystem : BasePlayerFireSystem
 
 		if (enemy is RangeEnemy)
 		{
-			// Ranged threat grows with the square of spawnTime.
-			return enemy.Str * enemy.spawnTime * enemy.spawnTime * koeff;
+			// Ranged threat grows with the square of the time since spawn.
+			return enemy.Str * age * age * koeff;
 		}
 		
 		// Any other enemy kind scores 0 but is still picked over lower scores.

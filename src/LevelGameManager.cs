@@ -68,7 +68,7 @@ public class LevelGameManager : BaseGameManager {
 				return;
 			}
 		}
-		if (isTutorial) {
+		if (Level.progressLevel == 0) {
 			AccountState.TutorialStage = TutorialStageEnum.FirstLevel;
 		}
 		Base.powerUps.Clear ();

@@ -142,6 +142,7 @@ public class Menu : MonoBehaviour {
 				quest.ClaimReward();
 			}
 		}
+		QuestManager.Save();
 		RefreshComponents();
 	}
 

@@ -11,8 +11,11 @@ public class Skill : Feature {
 	public bool premium;
 	public Feature[] features = new Feature[0];
 
+	/// <summary>
+	/// Not open by level progress yet and not bought: buying unlocks it early.
+	/// </summary>
 	public bool IsLocked {
-		get { return AccountState.LevelProgress < levelProgress; }
+		get { return Level == 0 && AccountState.LevelProgress < levelProgress; }
 	}
 
 	public bool IsUsable {

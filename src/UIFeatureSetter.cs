@@ -74,7 +74,7 @@ public class UIFeatureSetter : GameStart
 			AudioManager.PlayUpgradeSound();
 			Skills.Upgrade(feature.id);
 
-			UpdateCost();
+			Menu.RefreshComponents();
 		}));
 
 	}

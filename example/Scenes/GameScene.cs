@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The campaign scene "Game": the world with the ship on the left, the level's manager and
 /// spawn, the drops, and the game menu with its screens. Objects are made in the order their
-/// Awake needs: GameMenu before the level manager.
+/// Awake needs: GameMenu before the level manager, and the ship (woken last) after it, as the
+/// manager hands the Base the level's power-ups.
 /// </summary>
 public static class GameScene {
 	static readonly string[] bones = { "Armor_ShoulderLeft", "Armor_ShoulderRight", "Armor_Head", "Armor_LegLeft", "Armor_LegRight",
@@ -13,7 +14,16 @@ public static class GameScene {
 		"Crack_1", "Crack_2", "Crack_3", "Crack_4", "Crack_5" };
 
 	public static void Build() {
+		Build<LevelGameManager, LevelSpawn>().kamikadzeSpawnSound = Prefabs.Sound("kamikadze");
+	}
+
+	/// <summary>
+	/// The scene around a manager and spawn of the given kinds: a campaign level's ("Game") or
+	/// survival's ("Survival").
+	/// </summary>
+	public static S Build<M, S>() where M : BaseGameManager where S : BaseSpawn {
 		Managers.Build();
+		EnemyPrefabs.Paths();
 		var world = Host.Add<WorldRoot>("WorldRoot", null);
 		world.mainCamera = Ui.Camera("Main Camera", world.transform);
 		world.mainCamera.tag = "MainCamera";
@@ -23,29 +33,34 @@ public static class GameScene {
 		var menu = Menu(ship.GetComponentInChildren<PlayerFireSystem>(true));
 		world.uiCamera = menu.GetComponentInChildren<Camera>();
 
-		var manager = Host.Add<LevelGameManager>("GameManager", world.transform);
-		var spawn = Host.Add<LevelSpawn>("Spawn", manager.transform);
+		var manager = Host.Add<M>("GameManager", world.transform);
+		var spawn = Host.Add<S>("Spawn", manager.transform);
 		spawn.spawnPoint = Host.Obj("SpawnPoint", spawn.transform, WorldRoot.Right + 40).transform;
-		spawn.kamikadzeSpawnSound = Prefabs.Sound("kamikadze");
 		manager.spawn = spawn;
 		manager.fire = menu.fireSystem;
 		manager.snow = Host.Obj("Snow", world.transform);
 		manager.tutorialMainCameraEffect = world.mainCamera.gameObject.AddComponent<GrayscaleEffect>();
 		manager.tutorialMainCameraEffect.enabled = false;
-		manager.blocks = new BaseGameManager.TutorialBlock[3];
-		for (var i = 0; i < 3; i++)
-			manager.blocks[i] = new BaseGameManager.TutorialBlock { section = Ui.Off(Host.Obj("Tutorial" + i, menu.transform)), delay = 1, showTime = 3 };
-		manager.powersBlock = Ui.Off(Host.Obj("PowersBlock", menu.transform));
-		manager.elixirTapPlace = Host.Obj("ElixirTapPlace", menu.transform);
-		manager.baseWalkIn = Prefabs.Sound("base_walk_in");
+		if (manager is LevelGameManager level) {
+			Tutorial(level, menu);
+			level.baseWalkIn = Prefabs.Sound("base_walk_in");
+		}
+		Bonuses(world.transform, Prefabs.gold, Prefabs.crystal);
+		ship.transform.parent.gameObject.SetActive(true);
+		Host.Obj("PrepareManager", null).AddComponent<PrepareManager>();
+		return spawn;
+	}
 
-		var bonus = Host.Add<BonusGenerator>("Bonuses", world.transform);
+	/// <summary>
+	/// The drops: gold, crystals and elixir at their default rates.
+	/// </summary>
+	public static void Bonuses(Transform world, GameObject gold, GameObject crystal) {
+		var bonus = Host.Add<BonusGenerator>("Bonuses", world);
 		bonus.defaultRates = new[] {
-			new DropRate(DropType.Coins, 0.5f) { prefab = Prefabs.gold },
-			new DropRate(DropType.Crystals, 0.1f) { prefab = Prefabs.crystal },
+			new DropRate(DropType.Coins, 0.5f) { prefab = gold },
+			new DropRate(DropType.Crystals, 0.1f) { prefab = crystal },
 			new DropRate(DropType.Elixir, 0.3f) { prefab = Prefabs.elixir }
 		};
-		Host.Obj("PrepareManager", null).AddComponent<PrepareManager>();
 	}
 
 	/// <summary>
@@ -53,7 +68,7 @@ public static class GameScene {
 	/// two towers that the towers skill turns on.
 	/// </summary>
 	static Base Ship(Transform world) {
-		var root = Host.Obj("Ship", world, WorldRoot.Left + WorldRoot.BW / 2);
+		var root = Ui.Off(Host.Obj("Ship", world, WorldRoot.Left + WorldRoot.BW / 2));
 		var ship = Host.Add<Base>("Base", root.transform);
 		ship.gameObject.layer = 10;
 		ship.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(WorldRoot.BW, WorldRoot.H);
@@ -61,6 +76,9 @@ public static class GameScene {
 		ship.boneAnimation = Host.Add<BoneAnimation>("Body", ship.transform);
 		ship.boneAnimation.AddClip("idle", 2, true);
 		ship.boneAnimation.AddClip("move", 2);
+		// The powers' moves: bolt launches after its clip, shockwave's waves last its clip.
+		ship.boneAnimation.AddClip("bolt", 0.5f);
+		ship.boneAnimation.AddClip("shockwave", 1);
 		foreach (var bone in bones)
 			ship.boneAnimation.AddBone(bone);
 		ship.damageEffect = Host.Add<ParticleSystem>("Smoke", ship.transform);
@@ -77,7 +95,7 @@ public static class GameScene {
 		return Ui.Off(Host.Add<AutoFireSystem>(name, ship, 40, y));
 	}
 
-	static GameMenu Menu(PlayerFireSystem fire) {
+	public static GameMenu Menu(PlayerFireSystem fire) {
 		var menu = Host.Add<GameMenu>("GameMenu", null);
 		var t = menu.transform;
 		Ui.Camera("UI Camera", t);
@@ -142,6 +160,24 @@ public static class GameScene {
 		return menu;
 	}
 
+	/// <summary>
+	/// The tutorial's tap, fireball and elixir blocks. A tap on the tap block or on the elixir's
+	/// place is the action the game waits for; in the tutorial the powers panel shows only with
+	/// the fireball block.
+	/// </summary>
+	static void Tutorial(LevelGameManager manager, GameMenu menu) {
+		string[] hints = { "Tap and hold to fire", "Drag the fireball onto the creatures", "Tap the elixir" };
+		manager.blocks = new BaseGameManager.TutorialBlock[3];
+		for (var i = 0; i < 3; i++) {
+			var section = Ui.Off(Host.Obj("Tutorial" + i, menu.transform));
+			Ui.Label("Hint", section.transform, hints[i]);
+			manager.blocks[i] = new BaseGameManager.TutorialBlock { section = section, delay = 1, showTime = 3 };
+		}
+		manager.blocks[0].section.AddComponent<Button>().onClick = manager.OnClickAction;
+		manager.elixirTapPlace = Button.Make("ElixirTapPlace", manager.blocks[2].section.transform, manager.OnClickAction).gameObject;
+		manager.powersBlock = menu.powers;
+	}
+
 	static UITweener Flash(string name, Transform parent) {
 		var flash = Ui.Tween<TweenAlpha>(Ui.Sprite(name, parent).gameObject);
 		flash.to = 0;
@@ -169,6 +205,7 @@ public static class GameScene {
 
 	static GameObject Defeat(Transform parent) {
 		var defeat = Ui.Off(Host.Add<UIDefeat>("Defeat", parent));
+		Ui.Label("Caption", defeat.transform, "Defeat");
 		defeat.collectedGold = Ui.Count("CollectedGold", defeat.transform);
 		defeat.collectedCrystal = Ui.Count("CollectedCrystal", defeat.transform);
 		Button.Make("Skip", defeat.transform, defeat.OnSkipClick);
@@ -193,13 +230,31 @@ public static class GameScene {
 	}
 
 	static void Pause(Transform parent) {
-		var pause = Ui.Off(Host.Add<PauseMenu>("PauseMenu", parent));
-		Button.Make("Pause", parent, pause.OnPauseClick);
+		// The menu hides itself as it loads, after its Awake has made it the one that losing
+		// focus opens.
+		var pause = Host.Add<PauseMenu>("PauseMenu", parent);
+		pause.gameObject.AddComponent<UIBetaDisabler>();
+		Ui.Label("Caption", pause.transform, "Pause");
+		// Pressing the button does not fire the gun.
+		Button.Make("Pause", parent, pause.OnPauseClick).gameObject.AddComponent<UIBlocker>();
 		Button.Make("Resume", pause.transform, pause.OnResumeClick);
 		Button.Make("Exit", pause.transform, pause.OnExitClick);
+		var cheat = Host.Add<CheatMenu>("Cheats", pause.transform);
+		cheat.pauseMenu = pause;
+		cheat.fpsLabel = Ui.Label("Fps", cheat.transform);
+		Button.Make("HalfSpeed", cheat.transform, cheat.OnHalfSpeed);
+		Button.Make("NormalSpeed", cheat.transform, cheat.OnNormalSpeed);
+		Button.Make("DoubleSpeed", cheat.transform, cheat.OnDoubleSpeed);
+		Button.Make("QuadSpeed", cheat.transform, cheat.OnQuadSpeed);
+		Button.Make("Win", cheat.transform, cheat.OnLevelWin);
+		Button.Make("WinDrop", cheat.transform, cheat.OnLevelWinDrop);
+		Button.Make("Win1", cheat.transform, cheat.OnWin1);
+		Button.Make("Win2", cheat.transform, cheat.OnWin2);
+		Button.Make("Win3", cheat.transform, cheat.OnWin3);
+		Button.Make("Lose", cheat.transform, cheat.OnDefeat);
 	}
 
-	static void Alert(Transform parent) {
+	public static AlertManager Alert(Transform parent) {
 		var alert = Host.Add<AlertManager>("Alert", parent);
 		alert.window = Ui.Off(Host.Obj("AlertWindow", alert.transform));
 		var t = alert.window.transform;
@@ -208,5 +263,12 @@ public static class GameScene {
 		alert.buttonLabel = Ui.Label("Buy", t);
 		alert.buttonLabel.gameObject.AddComponent<Button>().onClick = alert.OnBuyClick;
 		Button.Make("Cancel", t, alert.OnCancelClick);
+		alert.resources = Ui.Resources(parent);
+		var popup = Host.Add<UIAlert>("Popup", parent);
+		popup.window = Ui.Off(Host.Obj("PopupWindow", popup.transform));
+		popup.caption = Ui.Label("PopupTitle", popup.window.transform);
+		popup.text = Ui.Label("PopupText", popup.window.transform);
+		Button.Make("Ok", popup.window.transform, popup.OnOkClick);
+		return alert;
 	}
 }

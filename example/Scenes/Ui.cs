@@ -18,7 +18,7 @@ public static class Ui {
 	/// A number label that counts (UICountLabel drives the UILabel beside it).
 	/// </summary>
 	public static UICountLabel Count(string name, Transform parent) {
-		return Label(name, parent).gameObject.AddComponent<UICountLabel>();
+		return Label(name, parent, "0").gameObject.AddComponent<UICountLabel>();
 	}
 
 	/// <summary>
@@ -38,6 +38,29 @@ public static class Ui {
 	public static GameObject Off(GameObject go) {
 		go.SetActive(false);
 		return go;
+	}
+
+	static GameObject package;
+
+	/// <summary>
+	/// The resource shop: a window that slides in with a package per BuyPackage in a grid.
+	/// </summary>
+	public static UIPackageList Resources(Transform parent) {
+		if (package == null) {
+			var p = Prefabs.Prefab<UIPackage>("Package");
+			p.caption = Label("Caption", p.transform);
+			p.amount = Label("Amount", p.transform);
+			p.price = Label("Price", p.transform);
+			package = p.gameObject;
+		}
+		var list = Host.Add<UIPackageList>("ResourceShop", parent);
+		list.packagePrefab = package;
+		list.resourceObject = Off(Host.Obj("ResourceWindow", list.transform));
+		list.grid = Host.Add<UICenteredGrid>("Grid", list.resourceObject.transform);
+		list.appearTween = Tween<TweenPosition>(list.resourceObject);
+		list.appearTween.from = new Vector3(0, -540, 0);
+		Button.Make("Close", list.resourceObject.transform, list.OnCloseClick);
+		return list;
 	}
 
 	public static Camera Camera(string name, Transform parent) {
