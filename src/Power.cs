@@ -6,11 +6,8 @@ using UnityEngine;
 public class Power : Skill {
 	public float manaCost;
 
-	/// <summary>
-	/// Spell Power halves the cost.
-	/// </summary>
 	public float ManaCost {
-		get { return manaCost * (Base.IsActive(PowerUp.SpellPower) ? 0.5f : 1f); }
+		get { return manaCost; }
 	}
 
 	public GameObject EffectPrefab {

@@ -21,11 +21,8 @@ public class Weapon : Skill {
 
 	float damage;
 
-	/// <summary>
-	/// Fast Bullets fire 30% more often.
-	/// </summary>
 	public float Interval {
-		get { return interval * (Base.IsActive(PowerUp.FastBullets) ? 0.7f : 1f); }
+		get { return interval; }
 	}
 
 	public float DPS {
@@ -37,19 +34,19 @@ public class Weapon : Skill {
 	}
 
 	/// <summary>
-	/// Loads the prefabs and reads the damage for the current level; Fire Bullets add half.
+	/// Loads the prefabs and reads the damage for the current level.
 	/// </summary>
 	public void CacheValues() {
 		weaponPrefab = Resources.Load<GameObject>("Weapons/" + id);
 		bulletPrefab = Resources.Load<GameObject>("Bullets/" + id);
-		damage = Balance.Get(id + ".damage", Level) * (Base.IsActive(PowerUp.FireBullets) ? 1.5f : 1f);
+		damage = Balance.Get(id + ".damage", Level);
 	}
 
 	/// <summary>
-	/// One shot in ten is critical and hits double; Luck makes it three in ten.
+	/// One shot in ten is critical and hits double.
 	/// </summary>
 	public void PrepareBullet(GetStartPoint getStartPoint, Bullet bullet) {
-		float critical = Random.value < (Base.IsActive(PowerUp.Luck) ? 0.3f : 0.1f) ? 2f : 1f;
+		float critical = Random.value < 0.1f ? 2f : 1f;
 		bullet.Init(getStartPoint, speed, damage, knockback, penetration, critical);
 	}
 }
