@@ -2,16 +2,15 @@
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Left, Center }
 
 	public Color color = Color.white;
 	public Pivot pivot = Pivot.Center;
 	public int width = 100;
-	public int height = 100;
 }
 
 public class UILabel : UIWidget {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	public string text = "";
 	public Effect effectStyle;

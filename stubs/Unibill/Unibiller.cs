@@ -3,9 +3,9 @@
 using System.Collections.Generic;
 
 namespace Unibill {
-	public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
+	public enum UnibillState { SUCCESS }
 
-	public enum PurchaseFailureReason { Unknown, UserCancelled, ItemUnavailable, BillingUnavailable }
+	public enum PurchaseFailureReason { UserCancelled }
 
 	public class PurchasableItem {
 		public string Id;
@@ -45,18 +45,9 @@ namespace Unibill {
 		public static void initiatePurchase(PurchasableItem item, string developerPayload) {
 		}
 
-		public static void SetReadyForTest() {
-			Initialised = true;
-			if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
-		}
-
 		public static void CompletePurchaseForTest(PurchasableItem item) {
 			transactions++;
 			if (onPurchaseCompleteEvent != null) onPurchaseCompleteEvent(new PurchaseEvent { PurchasedItem = item, Receipt = "test receipt " + transactions, TransactionId = "test " + transactions });
-		}
-
-		public static void FailPurchaseForTest(PurchasableItem item, PurchaseFailureReason reason) {
-			if (onPurchaseFailed != null) onPurchaseFailed(new PurchaseFailedEvent { PurchasedItem = item, Reason = reason, Message = "test failure" });
 		}
 	}
 }

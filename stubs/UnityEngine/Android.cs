@@ -4,11 +4,8 @@ using System;
 namespace UnityEngine {
 	public class AndroidJavaObject : IDisposable {
 		public AndroidJavaObject() { }
-		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) { return New<T>(); }
 		public T CallStatic<T>(string methodName, params object[] args) { return New<T>(); }
-		public void CallStatic(string methodName, params object[] args) { }
 		public void Dispose() { }
 		internal static T New<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T); }
 	}

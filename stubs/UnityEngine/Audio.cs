@@ -12,7 +12,7 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] double startAt = -1;
 
@@ -20,7 +20,6 @@ namespace UnityEngine {
 		public bool isPlaying { get { return playing && !paused; } }
 
 		public void Play() { PlayScheduled(0); }
-		public void PlayDelayed(float delay) { PlayScheduled(AudioSettings.dspTime + delay); }
 		public void PlayScheduled(double dspTime) {
 			if (clip == null) return;
 			if (time >= Length) time = 0;
@@ -29,9 +28,7 @@ namespace UnityEngine {
 			startAt = dspTime > AudioSettings.dspTime ? dspTime : -1;
 		}
 		public void Pause() { if (playing) paused = true; }
-		public void UnPause() { paused = false; }
 		public void Stop() { playing = paused = false; time = 0; startAt = -1; }
-		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		float Length { get { return clip != null ? clip.length : 0; } }
@@ -57,6 +54,5 @@ namespace UnityEngine {
 
 	public static class AudioListener {
 		public static bool pause;
-		public static float volume = 1;
 	}
 }

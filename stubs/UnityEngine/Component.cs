@@ -11,19 +11,10 @@ namespace UnityEngine {
 		public Transform transform { get { return go?.transform; } }
 		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string method) { go.SendMessage(method); }
-		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-		public void SendMessage(string method, SendMessageOptions options) { go.SendMessage(method, options); }
-		public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(method, value, options); }
 
 		// Engine hooks: whether the component counts as enabled, and what it does on each lifecycle step.
 		internal virtual bool IsEnabled { get { return true; } }
@@ -40,7 +31,6 @@ namespace UnityEngine {
 			get { return on; }
 			set { if (on == value) return; on = value; if (go != null) Engine.SyncComponent(this); }
 		}
-		public bool isActiveAndEnabled { get { return enabledNow; } }
 		internal override bool IsEnabled { get { return on; } }
 	}
 }

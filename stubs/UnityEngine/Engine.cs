@@ -45,7 +45,6 @@ namespace UnityEngine {
 		public static void Step() {
 			inFrame = true;
 			Time.Advance(FrameTime);
-			Input.NewFrame();
 			RunStarts();
 			if (Time.deltaTime > 0) {
 				Send("FixedUpdate");

@@ -53,7 +53,5 @@ namespace UnityEngine {
 			Call(target, name, arg, hasArg, false, out bool found);
 			return found;
 		}
-
-		internal static bool Has(MonoBehaviour target, string name) { return Find(target.GetType(), name).Length > 0; }
 	}
 }

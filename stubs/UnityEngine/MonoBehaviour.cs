@@ -21,20 +21,16 @@ namespace UnityEngine {
 			return null;
 		}
 		public void StopCoroutine(string methodName) { Coroutines.Stop(c => c.owner == this && c.method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(c => c.owner == this && c.root == routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutines.Stop(c => c == routine); }
 		public void StopAllCoroutines() { Coroutines.Stop(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, 0); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, Math.Max(repeatRate, 1e-4f)); }
 		public void CancelInvoke() { Invokes.list.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Invokes.list.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Invokes.list.Exists(i => i.owner == this && i.method == methodName); }
 	}
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -42,7 +38,6 @@ namespace UnityEngine {
 
 	public sealed class Coroutine : YieldInstruction {
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal string method;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
@@ -60,7 +55,7 @@ namespace UnityEngine {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, root = routine, method = method };
+			Coroutine c = new Coroutine { owner = owner, method = method };
 			c.stack.Push(routine);
 			list.Add(c);
 			Advance(c);

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Rigidbody2D : Component {
-		public Vector2 velocity;
 		public bool isKinematic;
-		public float gravityScale = 1;
 	}
 
 	public class Collider2D : Behaviour {
@@ -18,7 +16,6 @@ namespace UnityEngine {
 		internal virtual Vector2 Extents { get { return Vector2.zero; } }
 		internal virtual bool IsCircle { get { return false; } }
 		public Bounds bounds { get { Vector2 e = Extents; return new Bounds(Center, new Vector3(e.x * 2, e.y * 2, 0)); } }
-		public bool OverlapPoint(Vector2 p) { return Physics2D.Overlap(this, p, Vector2.zero); }
 	}
 
 	public class BoxCollider2D : Collider2D {
@@ -35,11 +32,9 @@ namespace UnityEngine {
 
 	public struct RaycastHit2D {
 		public Collider2D collider;
-		public Vector2 point, normal;
-		public float distance, fraction;
+		public Vector2 point;
+		public float distance;
 		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public static class Physics2D {
@@ -101,7 +96,7 @@ namespace UnityEngine {
 				float t = Enter(col, a, b);
 				if (t < 0) continue;
 				Vector2 p = len == 0 ? a : a + (b - a) * (t / len);
-				hits.Add(new RaycastHit2D { collider = col, point = p, distance = t, fraction = len == 0 ? 0 : t / len });
+				hits.Add(new RaycastHit2D { collider = col, point = p, distance = t });
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 			return hits;
@@ -111,15 +106,11 @@ namespace UnityEngine {
 			List<RaycastHit2D> hits = Cast(start, end, layerMask);
 			return hits.Count > 0 ? hits[0] : new RaycastHit2D();
 		}
-		public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) { return Cast(start, end, layerMask).ToArray(); }
 		public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask = DefaultRaycastLayers) {
 			List<RaycastHit2D> hits = Cast(start, end, layerMask);
 			int n = Math.Min(hits.Count, results.Length);
 			for (int i = 0; i < n; i++) results[i] = hits[i];
 			return n;
-		}
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) {
-			return Colliders(layerMask).Find(c => Overlap(c, point, Vector2.zero));
 		}
 
 		// Trigger messages: a pair where at least one collider is a trigger, entering or leaving overlap.
@@ -153,11 +144,6 @@ namespace UnityEngine {
 
 	public struct LayerMask {
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Enemy", "Highlight", "Player", "Bullet", "", "EnemyBullet" };
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		public static int NameToLayer(string name) { return string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(names, name); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-		public static int GetMask(params string[] layers) { int m = 0; foreach (string n in layers) if (NameToLayer(n) >= 0) m |= 1 << NameToLayer(n); return m; }
 	}
 }

@@ -7,20 +7,16 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width { get { return 960; } }
 		public static int height { get { return 540; } }
-		public static float dpi { get { return 160; } }
 		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SleepTimeout {
-		public const int NeverSleep = -1, SystemSetting = -2;
+		public const int NeverSleep = -1;
 	}
 
 	public class Camera : Behaviour {
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float depth;
-		public int cullingMask = -1;
 
 		public static Camera main {
 			get { Camera[] all = allCameras; return Array.Find(all, c => c.tag == "MainCamera") ?? (all.Length > 0 ? all[0] : null); }
@@ -54,17 +50,12 @@ namespace UnityEngine {
 			Rect r = pixelRect;
 			return ViewportToWorldPoint(new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z));
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 s) {
-			Rect r = pixelRect;
-			return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
-		}
 	}
 
 	public class Material : Object {
 		public Color color = Color.white;
 		public Vector2 mainTextureScale = Vector2.one;
 		public Vector2 mainTextureOffset;
-		public Material() { }
 		public Material(Material source) {
 			if (source == null) return;
 			name = source.name;
@@ -78,15 +69,11 @@ namespace UnityEngine {
 		Material shared;
 		[NonSerialized] Material own;
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public Material sharedMaterial { get { return own ?? shared; } set { shared = value; own = null; } }
 		public Material material {
 			get { return own ?? (own = new Material(shared)); }
 			set { shared = value; own = null; }
 		}
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -97,14 +84,12 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		public Color startColor = Color.white;
-		public float startRotation, startLifetime = 1, startSpeed = 5, startSize = 1, emissionRate = 10, duration = 1;
+		public float startRotation, startLifetime = 1, emissionRate = 10, duration = 1;
 		public bool enableEmission = true, loop, playOnAwake = true;
 		[NonSerialized] bool playing;
 		[NonSerialized] float started, lastEmit = float.NegativeInfinity;
 
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing && !IsAlive(false); } }
-		public int particleCount { get { return IsAlive(false) ? 1 : 0; } }
 
 		IEnumerable<ParticleSystem> Systems(bool withChildren) {
 			return withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
@@ -120,13 +105,11 @@ namespace UnityEngine {
 				p.playing = false;
 			}
 		}
-		public void Pause() { playing = false; }
 		public void Clear() { Clear(true); }
 		public void Clear(bool withChildren) {
 			foreach (ParticleSystem p in Systems(withChildren)) p.lastEmit = float.NegativeInfinity;
 		}
 		public void Emit(int count) { if (count > 0) lastEmit = Time.time; }
-		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) {
 			foreach (ParticleSystem p in Systems(withChildren))
 				if (p.playing || Time.time < p.lastEmit + p.startLifetime) return true;
@@ -143,15 +126,6 @@ namespace UnityEngine {
 	}
 
 	public class Animation : Behaviour {
-		public AnimationClip clip;
-		[NonSerialized] float end = float.NegativeInfinity;
-		public bool isPlaying { get { return Time.time < end; } }
-		public bool Play() { end = Time.time + (clip != null ? clip.length : 1); return true; }
-		public bool Play(string animation) { return Play(); }
-		public void Stop() { end = float.NegativeInfinity; }
-	}
-
-	public class AnimationClip : Object {
-		public float length = 1;
+		public bool Play() { return true; }
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine {
 		public static float deltaTime { get; private set; }
 		public static float fixedDeltaTime { get { return deltaTime; } set { } }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get { return (float)real; } }
 		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0, value); } }
@@ -27,17 +26,9 @@ namespace UnityEngine {
 	public static class Debug {
 		static void Write(string prefix, object message) { Engine.onLog?.Invoke(prefix + (message == null ? "Null" : message.ToString())); }
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
 		public static void LogException(Exception e) { Write("Error: ", e); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return pos; } set { pos = value; } }
 		public Quaternion localRotation { get { return rot; } set { rot = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
-		public Vector3 localEulerAngles { get { return rot.eulerAngles; } set { rot = Quaternion.Euler(value); } }
 
 		public Vector3 position {
 			get { return (object)par == null ? pos : par.TransformPoint(pos); }
@@ -26,26 +25,17 @@ namespace UnityEngine {
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return (object)par == null ? scale : Vector3.Scale(par.lossyScale, scale); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) {
 			Vector3 q = pos + rot * Vector3.Scale(scale, p);
 			return (object)par == null ? q : par.TransformPoint(q);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
 			Vector3 q = Quaternion.Inverse(rot) * (((object)par == null ? p : par.InverseTransformPoint(p)) - pos);
 			return new Vector3(Div(q.x, scale.x), Div(q.y, scale.y), Div(q.z, scale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		public Matrix4x4 localToWorldMatrix {
-			get { Matrix4x4 m = Matrix4x4.TRS(pos, rot, scale); return (object)par == null ? m : par.localToWorldMatrix * m; }
-		}
 		public Matrix4x4 worldToLocalMatrix {
 			get {
 				Vector3 inv = new Vector3(Div(1, scale.x), Div(1, scale.y), Div(1, scale.z));
@@ -56,7 +46,6 @@ namespace UnityEngine {
 		}
 
 		public Transform parent { get { return par; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			if ((object)p == this || (Alive(p) && p.IsChildOf(this))) return;
 			Vector3 wp = position, ws = lossyScale;
@@ -73,13 +62,11 @@ namespace UnityEngine {
 			Engine.Sync(gameObject);
 		}
 		internal void Attach(Transform p) { par = p; p.children.Add(this); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 		public Transform root { get { Transform t = this; while ((object)t.par != null) t = t.par; return t; } }
 		public bool IsChildOf(Transform p) { for (Transform t = this; (object)t != null; t = t.par) if ((object)t == (object)p) return true; return false; }
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
-		public int GetSiblingIndex() { return (object)par == null ? 0 : par.children.IndexOf(this); }
 		public Transform Find(string path) {
 			Transform t = this;
 			foreach (string part in path.Split('/')) {
@@ -91,15 +78,12 @@ namespace UnityEngine {
 		public Transform FindChild(string path) { return Find(path); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space) {
 			if (space == Space.Self) rot = rot * Quaternion.Euler(euler);
 			else rotation = Quaternion.Euler(euler) * rotation;
 		}
-		public void Rotate(float x, float y, float z, Space space = Space.Self) { Rotate(new Vector3(x, y, z), space); }
 	}
 }
