@@ -17,7 +17,7 @@ public class AlertManager : MonoBehaviour {
 
 	string askCaption, askText, askButton, purpose;
 	Cash cost;
-	UIAlertButton onBuy, onCancel, onShort;
+	UIAlertButton onBuy, onCancel;
 
 	void Awake() {
 		instance = this;
@@ -28,17 +28,17 @@ public class AlertManager : MonoBehaviour {
 	public static UIPackageList Resources { get { return instance.resources; } }
 
 	/// <summary>
-	/// onShort runs when the player goes to the resource shop for lack of cash.
+	/// Every caller passes null for the last button.
 	/// </summary>
-	public static void Buy(Cash cost, string purpose, UIAlertButton onBuy, UIAlertButton onCancel = null, UIAlertButton onShort = null) {
-		instance.Open("Confirm", string.Format("Do you want to {0} for {1}?", purpose, cost), "Buy", cost, purpose, onBuy, onCancel, onShort);
+	public static void Buy(Cash cost, string purpose, UIAlertButton onBuy, UIAlertButton onCancel = null, UIAlertButton unused = null) {
+		instance.Open("Confirm", string.Format("Do you want to {0} for {1}?", purpose, cost), "Buy", cost, purpose, onBuy, onCancel);
 	}
 
 	public static void BuyWithConfirm(string caption, string text, string button, Cash cost, string purpose, UIAlertButton onBuy) {
-		instance.Open(caption, text, button, cost, purpose, onBuy, null, null);
+		instance.Open(caption, text, button, cost, purpose, onBuy, null);
 	}
 
-	void Open(string caption, string text, string button, Cash cost, string purpose, UIAlertButton onBuy, UIAlertButton onCancel, UIAlertButton onShort) {
+	void Open(string caption, string text, string button, Cash cost, string purpose, UIAlertButton onBuy, UIAlertButton onCancel) {
 		askCaption = caption;
 		askText = text;
 		askButton = button;
@@ -46,7 +46,6 @@ public class AlertManager : MonoBehaviour {
 		this.purpose = purpose;
 		this.onBuy = onBuy;
 		this.onCancel = onCancel;
-		this.onShort = onShort;
 		Ask();
 	}
 
@@ -63,9 +62,6 @@ public class AlertManager : MonoBehaviour {
 		if (AccountState.Cash.Has(cost)) {
 			onBuy();
 			return;
-		}
-		if (onShort != null) {
-			onShort();
 		}
 		resources.Show((bool purchased) => {
 			if (purchased) {

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The title and description of each quest type, by text id.
 /// </summary>
@@ -33,7 +31,6 @@ public class QuestData {
 	};
 
 	public static QuestData FindTexts(QuestType type, int textId) {
-		var list = texts[(int)type];
-		return list[Mathf.Clamp(textId, 0, list.Length - 1)];
+		return texts[(int)type][textId];
 	}
 }

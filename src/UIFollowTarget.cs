@@ -18,9 +18,6 @@ public class UIFollowTarget : MonoBehaviour {
 	/// The UI camera's world point that shows over the given game world point.
 	/// </summary>
 	public static Vector3 UIPosition(Vector3 world) {
-		WorldRoot root = WorldRoot.Instance;
-		Camera worldCamera = root != null ? root.mainCamera : Camera.main;
-		Camera uiCamera = root != null ? root.uiCamera : Camera.main;
-		return uiCamera.ScreenToWorldPoint(worldCamera.WorldToScreenPoint(world));
+		return Util.InterfaceCamera.ScreenToWorldPoint(Util.MainCamera.WorldToScreenPoint(world));
 	}
 }

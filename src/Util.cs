@@ -10,8 +10,12 @@ public static class Util {
 	static Vector3 shakeOrigin;
 	static int shakes;
 
-	static Camera MainCamera {
+	public static Camera MainCamera {
 		get { return WorldRoot.Instance != null ? WorldRoot.Instance.mainCamera : Camera.main; }
+	}
+
+	public static Camera InterfaceCamera {
+		get { return WorldRoot.Instance != null ? WorldRoot.Instance.uiCamera : Camera.main; }
 	}
 
 	/// <summary>
@@ -67,8 +71,7 @@ public static class Util {
 	/// Pointer position in the local space of the game menu, where the power target marker lives.
 	/// </summary>
 	public static Vector3 GetUIMousePosition() {
-		Camera ui = WorldRoot.Instance != null ? WorldRoot.Instance.uiCamera : Camera.main;
-		return TruncZ(GameMenu.instance.transform.InverseTransformPoint(ui.ScreenToWorldPoint(Input.mousePosition)));
+		return TruncZ(GameMenu.instance.transform.InverseTransformPoint(InterfaceCamera.ScreenToWorldPoint(Input.mousePosition)));
 	}
 
 	/// <summary>

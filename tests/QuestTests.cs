@@ -44,7 +44,7 @@ public class QuestTests {
 		Assert.Equal(QuestStatus.NotActiveByQueue, daily.Status);
 		Assert.Equal(kill.Objective, daily.Objective);
 		foreach (QuestType type in Enum.GetValues(typeof(QuestType)))
-			Assert.False(string.IsNullOrEmpty(BaseQuest.Load(main.Id, type).Description));
+			Assert.False(string.IsNullOrEmpty(QuestData.FindTexts(type, 0).description));
 	}
 
 	[Fact]

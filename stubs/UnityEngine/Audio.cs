@@ -11,7 +11,7 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
+		public float volume = 1;
 		public bool loop, playOnAwake = true;
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] double startAt = -1;
@@ -36,12 +36,12 @@ namespace UnityEngine {
 		internal override void DoEnable() { if (playOnAwake && clip != null) Play(); }
 		internal override void DoDisable() { if (playing) Stop(); }
 		internal override void Tick() {
-			if (!playing || paused || AudioListener.pause) return;
+			if (!playing || paused) return;
 			if (startAt >= 0) {
 				if (AudioSettings.dspTime < startAt) return;
 				startAt = -1;
 			}
-			time += Time.unscaledDeltaTime * Math.Abs(pitch);
+			time += Time.unscaledDeltaTime;
 			if (time < Length) return;
 			if (loop && Length > 0) time %= Length;
 			else Stop();
@@ -50,9 +50,5 @@ namespace UnityEngine {
 
 	public static class AudioSettings {
 		public static double dspTime { get { return Time.realtimeSinceStartup; } }
-	}
-
-	public static class AudioListener {
-		public static bool pause;
 	}
 }

@@ -39,7 +39,6 @@ namespace UnityEngine {
 			Physics2D.contacts.Clear();
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;
-			AudioListener.pause = false;
 		}
 
 		public static void Step() {

@@ -55,13 +55,11 @@ namespace UnityEngine {
 	public class Material : Object {
 		public Color color = Color.white;
 		public Vector2 mainTextureScale = Vector2.one;
-		public Vector2 mainTextureOffset;
 		public Material(Material source) {
 			if (source == null) return;
 			name = source.name;
 			color = source.color;
 			mainTextureScale = source.mainTextureScale;
-			mainTextureOffset = source.mainTextureOffset;
 		}
 	}
 
