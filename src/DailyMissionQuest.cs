@@ -8,7 +8,7 @@ public class DailyMissionQuest : BaseDailyQuest, IMissionQuest {
 	static readonly int[] stages = { 0, 3600, 4 * 3600 };
 
 	public DailyMissionQuest() {
-		Level = Random.Range(1, Mathf.Clamp(AccountState.LevelProgress, 1, 29) + 1);
+		Level = Random.Range(1, Mathf.Clamp(AccountState.LevelProgress, 2, 30));
 		TextId = Random.Range(0, 2);
 		StartQuest();
 	}

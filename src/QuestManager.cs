@@ -46,7 +46,9 @@ public static class QuestManager {
 	static List<BaseQuest> Load() {
 		string saved = PlayerPrefs.GetString("quests", null);
 		if (saved == null) {
-			return new List<BaseQuest> { new MainQuest(), new StarCollectQuest(), new DailyMissionQuest(), new DailyKillMobQuest() };
+			quests = new List<BaseQuest> { new MainQuest(), new StarCollectQuest(), new DailyMissionQuest(), new DailyKillMobQuest() };
+			Save();
+			return quests;
 		}
 		var list = new List<BaseQuest>();
 		foreach (var pair in saved.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)) {

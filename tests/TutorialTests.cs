@@ -18,8 +18,9 @@ public class TutorialTests {
 	public void NewAccountPlaysTheTutorialOnce() {
 		Start();
 		// A new account's Play shows the story's intro first.
+		Menu.state = MainMenuState.Start;
 		Host.Load("MainMenu");
-		Object.FindObjectOfType<Menu>().OnPlayClick();
+		Host.Send("Play", "OnClick", null);
 		Engine.Run(2);
 		Host.Send("Skip", "OnClick", null);
 		Engine.Run(9);
@@ -73,6 +74,10 @@ public class TutorialTests {
 		Host.Send("Skip", "OnClick", null);
 		Engine.Run(3);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Menu.OpenScreen(Menu.Screen.Main);
+		Host.Send("Play", "OnClick", null);
+		Engine.Run(3);
+		Assert.True(Shown("Map"));
 	}
 
 	[Fact]

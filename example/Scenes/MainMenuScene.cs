@@ -24,6 +24,9 @@ public static class MainMenuScene {
 		Open("OpenQuests", t, Menu.Screen.Quests);
 		Ui.Label("Beta", t, "Beta").gameObject.AddComponent<UIBetaDisabler>();
 		Button.Make("Resources", t, menu.OnResourcesClick);
+		Button.Make("SoundButton", t, menu.OnSoundClick);
+		Button.Make("MusicButton", t, menu.OnMusicClick);
+		Button.Make("Play", menu.screens[(int)Menu.Screen.Main].transform, menu.OnPlayClick);
 		Open("OpenShop", menu.screens[(int)Menu.Screen.Main].transform, Menu.Screen.Shop);
 		Open("Back", menu.screens[(int)Menu.Screen.Shop].transform, Menu.Screen.Main);
 		Shop(menu.screens[(int)Menu.Screen.Shop].transform);
