@@ -104,27 +104,6 @@ public class Menu : MonoBehaviour {
 		}
 	}
 
-	public void OnPrevClick() {
-		SelectLevel(-1);
-	}
-
-	public void OnNextClick() {
-		SelectLevel(1);
-	}
-
-	/// <summary>
-	/// Moves to the nearest open level that way, if any.
-	/// </summary>
-	void SelectLevel(int step) {
-		for (int i = selected + step; i >= 0 && i < levels.Length; i += step) {
-			if (levels[i].IsOpen) {
-				selected = i;
-				break;
-			}
-		}
-		RefreshComponents();
-	}
-
 	public void OnStartClick() {
 		UISceneManager.LoadGame(levels[selected]);
 	}

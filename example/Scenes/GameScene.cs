@@ -196,7 +196,7 @@ public static class GameScene {
 		victory.collectedGold = Ui.Count("CollectedGold", t);
 		victory.collectedCrystal = Ui.Count("CollectedCrystal", t);
 		victory.bonusLabel = Ui.Label("Bonus", t);
-		victory.starBonusLabel = Ui.Label("StarBonus", t);
+		victory.starBonusLabel = Ui.Label("StarBonus", victory.starBlock.transform);
 		victory.openedSkillsLabel = Ui.Label("OpenedSkills", t);
 		Button.Make("Skip", t, victory.OnSkipClick);
 		Button.Make("Continue", t, victory.OnContinueClick);
