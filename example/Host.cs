@@ -92,6 +92,14 @@ public static class Host {
 	}
 
 	/// <summary>
+	/// Lifts the finger over that UI object (null: over the world), as a dragged power is dropped.
+	/// </summary>
+	public static void Drop(GameObject on) {
+		UICamera.hoveredObject = on;
+		Release();
+	}
+
+	/// <summary>
 	/// Sends a UI message (OnClick, OnPress) to the active object of that name, as NGUI does on a
 	/// tap.
 	/// </summary>

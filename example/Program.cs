@@ -41,7 +41,7 @@ static class Program {
 			case "release": Host.Release(); break;
 			case "stick": Thumb.Hold(F(s[1])); break;
 			case "lift": Thumb.Lift(); break;
-			case "drop": UICamera.hoveredObject = s.Length > 1 ? GameObject.Find(s[1]) : null; Host.Release(); break;
+			case "drop": Host.Drop(s.Length > 1 ? GameObject.Find(s[1]) : null); break;
 			case "tap": Host.Send(string.Join(" ", s, 1, s.Length - 1), "OnClick", null); break;
 			case "press": Host.Send(s[1], "OnPress", true); break;
 			case "unpress": Host.Send(s[1], "OnPress", false); break;

@@ -20,11 +20,9 @@ public class Intro : MonoBehaviour {
 		for (int i = 0; i < parts.Length; i++) {
 			parts[i].SetActive(i == index);
 		}
-		if (index < parts.Length) {
-			foreach (Transform child in parts[index].transform) {
-				child.gameObject.SetActive(false);
-				frames.Add(child.gameObject);
-			}
+		foreach (Transform child in parts[index].transform) {
+			child.gameObject.SetActive(false);
+			frames.Add(child.gameObject);
 		}
 		OnNextClick();
 	}

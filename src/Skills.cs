@@ -68,7 +68,7 @@ public static class Skills {
 	}
 
 	public static IEnumerable<Skill> GetNewSkills(int progress) {
-		return all.Values.OfType<Skill>().Where(skill => skill.levelProgress == progress).ToList();
+		return all.Values.OfType<Skill>().Where(skill => skill.levelProgress == progress);
 	}
 
 	/// <summary>

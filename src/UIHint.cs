@@ -47,7 +47,7 @@ public class UIHint : MonoBehaviour {
 	/// A step without an object to tap ends with a tap on the hint itself.
 	/// </summary>
 	void OnClick() {
-		if (IsActive && arrow.activeSelf == false) {
+		if (IsActive && !arrow.activeSelf) {
 			NextStep();
 		}
 	}

@@ -25,22 +25,18 @@ public class BattleTests {
 		Engine.Run(1);
 	}
 
-	static string Text(string path) {
-		return GameObject.Find(path).GetComponent<UILabel>().text;
-	}
-
 	[Fact]
 	public void ShipIsRevivedForCrystalsOrLost() {
 		Start(10);
 		RunUntilDead();
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(GameMenu.instance.fireSystem.enabled);
-		Assert.Equal("Revive 3(crystal)", Text("ReviveWindow/Title"));
-		Assert.InRange(int.Parse(Text("ReviveWindow/Countdown")), 1, 10);
+		Assert.Equal("Revive 3(crystal)", MenuTests.Text("ReviveWindow/Title"));
+		Assert.InRange(int.Parse(MenuTests.Text("ReviveWindow/Countdown")), 1, 10);
 		var hp = Enemy.all.Where(e => !e.IsDead).Sum(e => e.hp);
 
 		Host.Send("Revive", "OnClick", null);
-		Assert.Equal("Confirm", Text("AlertWindow/Caption"));
+		Assert.Equal("Confirm", MenuTests.Text("AlertWindow/Caption"));
 		Host.Send("Buy", "OnClick", null);
 		Assert.Equal(7, AccountState.Cash.crystal);
 		Assert.Equal(Base.instance.maxLife, Base.instance.life, 0);
@@ -49,10 +45,10 @@ public class BattleTests {
 
 		// The next revive costs one more; with too few crystals the alert offers the shop.
 		RunUntilDead();
-		Assert.Equal("Revive 4(crystal)", Text("ReviveWindow/Title"));
+		Assert.Equal("Revive 4(crystal)", MenuTests.Text("ReviveWindow/Title"));
 		AccountState.Cash.AddCrystal(-5);
 		Host.Send("Revive", "OnClick", null);
-		Assert.Equal("Not enough resources", Text("AlertWindow/Caption"));
+		Assert.Equal("Not enough resources", MenuTests.Text("AlertWindow/Caption"));
 		Host.Send("Buy", "OnClick", null);
 		Assert.NotNull(GameObject.Find("ResourceWindow"));
 		Host.Send("Close", "OnClick", null);
@@ -62,7 +58,7 @@ public class BattleTests {
 		// The countdown runs out: the defeat screen counts what was collected.
 		Engine.Run(16);
 		Assert.True(GameMenu.instance.defeat.activeSelf);
-		Assert.Equal(((int)BonusGenerator.gathered.gold).ToString(), Text("Defeat/CollectedGold"));
+		Assert.Equal(((int)BonusGenerator.gathered.gold).ToString(), MenuTests.Text("Defeat/CollectedGold"));
 		Host.Send("Continue", "OnClick", null);
 		Engine.Run(3);
 		Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -25,7 +25,7 @@ public class MenuTests {
 		Engine.Run(0.2f);
 	}
 
-	static string Text(string name) {
+	internal static string Text(string name) {
 		return GameObject.Find(name).GetComponent<UILabel>().text;
 	}
 

@@ -27,11 +27,6 @@ public class PowerTests {
 
 	static Enemy Front { get { return Enemy.all.Where(e => !e.IsDead).OrderBy(e => e.transform.position.x).First(); } }
 
-	static void Drop(GameObject on) {
-		UICamera.hoveredObject = on;
-		Host.Release();
-	}
-
 	[Fact]
 	public void PowersHitTheEnemies() {
 		Start();
@@ -42,7 +37,7 @@ public class PowerTests {
 		Host.Touch(golem.transform.position);
 		Engine.Run(0.5f);
 		Assert.Equal(0.2f, Time.timeScale);
-		Drop(null);
+		Host.Drop(null);
 		Engine.Run(2);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(70, golem.hp);
@@ -61,7 +56,7 @@ public class PowerTests {
 		Assert.Equal(70, Base.instance.mana);
 		Host.Touch(Front.transform.position);
 		Engine.Run(0.5f);
-		Drop(GameObject.Find("Powers"));
+		Host.Drop(GameObject.Find("Powers"));
 		Engine.Run(1);
 		Assert.InRange(Base.instance.mana, 99, 100);
 		Assert.All(Enemy.all, e => Assert.Equal(120, e.hp));

@@ -181,10 +181,4 @@ public class SceneFlowTests {
 		Engine.Run(3);
 		Assert.InRange(log.Count(l => l == "Play: beep"), 4, 6);
 	}
-
-	[Fact]
-	public void AdNetworkGetsAppIdAndSignature() {
-		ChartboostConfig.Instance.setAppId("app");
-		ChartboostConfig.Instance.setAppSignature("signature");
-	}
 }

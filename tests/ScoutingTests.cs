@@ -24,10 +24,6 @@ public class ScoutingTests {
 		return Enemy.all.FirstOrDefault(e => e.type == type && !e.IsDead);
 	}
 
-	static bool Shows(string name) {
-		return GameObject.Find(name) != null;
-	}
-
 	[Fact]
 	public void ScoutingLevelIsFlownToVictory() {
 		Start(true);
@@ -74,7 +70,7 @@ public class ScoutingTests {
 		var view = View;
 		Engine.Run(4);
 		Assert.Equal(view, View);
-		Assert.True(Shows("ReviveWindow"));
+		Assert.True(TutorialTests.Shown("ReviveWindow"));
 		Host.Send("Revive", "OnClick", null);
 		Host.Send("Buy", "OnClick", null);
 		Assert.Equal(Base.instance.maxLife, Base.instance.life);
@@ -92,13 +88,13 @@ public class ScoutingTests {
 		Engine.Run(2);
 		Host.Send("Tutorial1", "OnClick", null);
 		// The tutorial's wave: its ice rock is shown apart until its block has been read.
-		for (var i = 0; i < 30 && !Shows("Tutorial2"); i++)
+		for (var i = 0; i < 30 && !TutorialTests.Shown("Tutorial2"); i++)
 			Engine.Run(0.5f);
 		var iceRock = Rock(MobType.IceRock);
 		Assert.Equal(LayerMask.NameToLayer("Highlight"), iceRock.gameObject.layer);
 		// The hint is put 290 units left of the rock as it shows; the rock comes on since.
 		Assert.InRange(GameObject.Find("Tutorial2").transform.position.x - (iceRock.transform.position.x - View - 290), 0, 40);
-		for (var i = 0; i < 30 && !Shows("Tutorial3"); i++)
+		for (var i = 0; i < 30 && !TutorialTests.Shown("Tutorial3"); i++)
 			Engine.Run(0.5f);
 		Assert.Equal(LayerMask.NameToLayer("Enemy"), iceRock.gameObject.layer);
 		Assert.InRange(GameObject.Find("Tutorial3").transform.position.x - (Rock(MobType.HardRock).transform.position.x - View - 290), 0, 40);
@@ -107,7 +103,7 @@ public class ScoutingTests {
 
 		Host.StartLevel(Host.level);
 		Engine.Run(5);
-		Assert.False(Shows("Tutorial0"));
+		Assert.False(TutorialTests.Shown("Tutorial0"));
 	}
 
 	[Fact]

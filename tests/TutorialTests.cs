@@ -10,7 +10,7 @@ public class TutorialTests {
 		AccountState.Cash = new Cash(500, 10);
 	}
 
-	static bool Shown(string name) {
+	internal static bool Shown(string name) {
 		return GameObject.Find(name) != null;
 	}
 
@@ -46,8 +46,7 @@ public class TutorialTests {
 		var alive = Enemy.all.Where(e => !e.IsDead).ToList();
 		Host.Touch(alive.Aggregate(Vector3.zero, (sum, e) => sum + e.transform.position) / alive.Count);
 		Engine.Run(0.2f);
-		UICamera.hoveredObject = null;
-		Host.Release();
+		Host.Drop(null);
 		Engine.Run(6);
 		Assert.False(Shown("Tutorial1"));
 		Assert.True(Shown("Tutorial2"));

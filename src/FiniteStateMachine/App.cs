@@ -624,12 +624,9 @@ public delegate void OnWaveStartAction(Wave wave);
 
 public delegate void OnSpawnAction();
 
-
 public delegate void RecycleDelegate(RecyclableObject obj);
 
 public delegate void ParameterAction(float t);
-
-
 
 public enum WeaponType {
 	Rifle = 0,

@@ -11,7 +11,6 @@ public class UIToggle : MonoBehaviour {
 	public bool startsActive;
 	public List<System.Action> onChange = new List<System.Action>();
 	bool state;
-	bool started;
 
 	public bool value {
 		get { return started ? state : startsActive; }
@@ -28,7 +27,6 @@ public class UIToggle : MonoBehaviour {
 
 	// The starting state is applied, and announced, on Start.
 	void Start() {
-		started = true;
 		state = !startsActive;
 		Set(startsActive);
 	}

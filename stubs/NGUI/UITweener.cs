@@ -6,17 +6,16 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour {
 	public float duration = 1f;
 	public float delay;
-	public float tweenFactor;
+	float tweenFactor;
 	float direction = 1f;
 	float wait;
-	bool started;
+
+	void Start() {
+		wait = delay;
+	}
 
 	void Update() {
 		float dt = Time.unscaledDeltaTime;
-		if (!started) {
-			started = true;
-			wait = delay;
-		}
 		if (wait > 0f) {
 			wait -= dt;
 			return;
@@ -40,11 +39,11 @@ public abstract class UITweener : MonoBehaviour {
 	}
 
 	public void Toggle() {
-		Play(tweenFactor > 0f ? direction < 0f : true);
+		Play(tweenFactor == 0f || direction < 0f);
 	}
 
 	public void ResetToBeginning() {
-		started = false;
+		wait = delay;
 		tweenFactor = direction < 0f ? 1f : 0f;
 		OnUpdate(tweenFactor);
 	}

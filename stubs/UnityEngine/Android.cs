@@ -3,11 +3,9 @@ using System;
 
 namespace UnityEngine {
 	public class AndroidJavaObject : IDisposable {
-		public AndroidJavaObject() { }
 		public void Call(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return New<T>(); }
+		public T CallStatic<T>(string methodName, params object[] args) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T); }
 		public void Dispose() { }
-		internal static T New<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T); }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject {

@@ -1,15 +1,12 @@
 // Stand-in for the Unity engine's API, written for this project: components and behaviours.
-using System;
-
 namespace UnityEngine {
 	public class Component : Object {
-		[ThreadStatic] internal static GameObject constructingFor;
-		internal GameObject go = constructingFor;
+		internal GameObject go;
 		internal bool awoken, enabledNow;
 
 		public GameObject gameObject { get { return go; } }
-		public Transform transform { get { return go?.transform; } }
-		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
+		public Transform transform { get { return go.transform; } }
+		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -29,7 +26,7 @@ namespace UnityEngine {
 		internal bool on = true;
 		public bool enabled {
 			get { return on; }
-			set { if (on == value) return; on = value; if (go != null) Engine.SyncComponent(this); }
+			set { if (on == value) return; on = value; Engine.SyncComponent(this); }
 		}
 		internal override bool IsEnabled { get { return on; } }
 	}

@@ -23,8 +23,6 @@ namespace UnityEngine {
 
 		public static void Reset() {
 			foreach (GameObject go in SceneObjects()) if ((object)go.transform.parent == null) DestroyNow(go);
-			objects.RemoveAll(go => go.destroyed);
-			foreach (GameObject go in objects) go.transform.children.RemoveAll(t => t.destroyed);
 			Coroutines.list.Clear();
 			Invokes.list.Clear();
 			pending.Clear();
@@ -61,7 +59,7 @@ namespace UnityEngine {
 		}
 
 		public static void Run(float seconds) {
-			for (int i = (int)Math.Round(seconds * 30); i > 0; i--) Step();
+			for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) Step();
 		}
 
 		public static void RegisterScene(string name, System.Action build) {
@@ -120,7 +118,7 @@ namespace UnityEngine {
 		}
 
 		internal static void SyncComponent(Component c) {
-			if (c.destroyed || c.go == null) return;
+			if (c.destroyed) return;
 			bool live = c.go.Live;
 			if (live && !c.awoken) {
 				if (building > 0) { if (!pending.Contains(c)) pending.Add(c); return; }

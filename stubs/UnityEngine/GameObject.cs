@@ -32,13 +32,10 @@ namespace UnityEngine {
 		}
 
 		internal Component NewComponent(Type t) {
-			Component.constructingFor = this;
-			try {
-				Component c = (Component)Activator.CreateInstance(t, true);
-				c.go = this;
-				components.Add(c);
-				return c;
-			} finally { Component.constructingFor = null; }
+			Component c = (Component)Activator.CreateInstance(t, true);
+			c.go = this;
+			components.Add(c);
+			return c;
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -82,16 +79,14 @@ namespace UnityEngine {
 			return default(T);
 		}
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
-		public void SendMessage(string method, object value, SendMessageOptions options) {
+		public void SendMessage(string method) { SendMessage(method, null); }
+		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null); }
+		public void SendMessage(string method, object value) {
 			bool found = false;
 			if (activeInHierarchy)
 				foreach (Component c in components.ToArray())
 					if (c is MonoBehaviour mb && !c.destroyed) found |= Messages.Send(mb, method, value, value != null);
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + method + " has no receiver!");
+			if (!found) Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
 		public static GameObject Find(string name) {

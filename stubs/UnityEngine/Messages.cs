@@ -45,9 +45,6 @@ namespace UnityEngine {
 			if (!wantEnumerator && r is IEnumerator e2) target.StartCoroutine(e2);
 			return r;
 		}
-		internal static object Call(MonoBehaviour target, string name, object arg, bool hasArg, bool wantEnumerator) {
-			return Call(target, name, arg, hasArg, wantEnumerator, out bool found);
-		}
 
 		internal static bool Send(MonoBehaviour target, string name, object arg = null, bool hasArg = false) {
 			Call(target, name, arg, hasArg, false, out bool found);

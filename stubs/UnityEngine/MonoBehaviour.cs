@@ -15,7 +15,7 @@ namespace UnityEngine {
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value) {
-			object r = Messages.Call(this, methodName, value, value != null, true);
+			object r = Messages.Call(this, methodName, value, value != null, true, out _);
 			if (r is IEnumerator e) return Coroutines.Start(this, e, methodName);
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;

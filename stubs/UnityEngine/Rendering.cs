@@ -124,6 +124,6 @@ namespace UnityEngine {
 	}
 
 	public class Animation : Behaviour {
-		public bool Play() { return true; }
+		public void Play() { }
 	}
 }

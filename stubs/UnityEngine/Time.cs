@@ -7,7 +7,7 @@ namespace UnityEngine {
 		static float scale = 1;
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; private set; }
-		public static float fixedDeltaTime { get { return deltaTime; } set { } }
+		public static float fixedDeltaTime { get { return deltaTime; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static int frameCount { get; private set; }

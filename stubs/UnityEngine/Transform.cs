@@ -23,7 +23,7 @@ namespace UnityEngine {
 			get { return (object)par == null ? rot : par.rotation * rot; }
 			set { rot = (object)par == null ? value : Quaternion.Inverse(par.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 lossyScale { get { return (object)par == null ? scale : Vector3.Scale(par.lossyScale, scale); } }
 
 		public Vector3 TransformPoint(Vector3 p) {
@@ -47,7 +47,7 @@ namespace UnityEngine {
 
 		public Transform parent { get { return par; } set { SetParent(value, true); } }
 		public void SetParent(Transform p, bool worldPositionStays) {
-			if ((object)p == this || (Alive(p) && p.IsChildOf(this))) return;
+			if (Alive(p) && p.IsChildOf(this)) return;
 			Vector3 wp = position, ws = lossyScale;
 			Quaternion wr = rotation;
 			if ((object)par != null) par.children.Remove(this);

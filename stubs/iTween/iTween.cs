@@ -25,14 +25,9 @@ public class iTween : MonoBehaviour {
 		return h;
 	}
 
-	// "path" (Vector3[]) or "position"; with "movetopath" false the path starts at its first point.
+	// Along "path" (Vector3[]) from its first point, as the callers' "movetopath" false asks.
 	public static void MoveTo(GameObject go, Hashtable args) {
-		Vector3[] p = args["path"] as Vector3[] ?? new Vector3[] { (Vector3)args["position"] };
-		if (!false.Equals(args["movetopath"]) || args["path"] == null) {
-			List<Vector3> l = new List<Vector3>(p);
-			l.Insert(0, go.transform.position);
-			p = l.ToArray();
-		}
+		Vector3[] p = (Vector3[])args["path"];
 		float len = 0f;
 		for (int i = 1; i < p.Length; i++) {
 			len += Vector3.Distance(p[i - 1], p[i]);
@@ -78,7 +73,7 @@ public class iTween : MonoBehaviour {
 		t.kind = kind;
 		t.amount = new Vector3(Get(args, "x"), Get(args, "y"), Get(args, "z"));
 		t.length = kind == MoveToKind ? length : t.amount.magnitude;
-		t.time = args.Contains("time") ? Get(args, "time") : args.Contains("speed") ? t.length / Get(args, "speed") : 1f;
+		t.time = args.Contains("time") ? Get(args, "time") : t.length / Get(args, "speed");
 		t.space = args["space"] is Space ? (Space)args["space"] : Space.Self;
 		return t;
 	}
