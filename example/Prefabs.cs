@@ -12,8 +12,14 @@ public static class Prefabs {
 		Enemy<MeleeEnemy>(MobType.Scorpion, 20, 2, 1, 60, 10, SoundGroup.AttackScorpion, SoundGroup.VoiceGotHitScorpion);
 		Enemy<MeleeEnemy>(MobType.Snake, 30, 4, 1, 90, 15, SoundGroup.AttackSnake, SoundGroup.VoiceGotHitSnake);
 		EnemyPrefabs.Register();
-		foreach (var id in new[] { "rifle", "towers" })
+		foreach (var id in new[] { "rifle", "towers", "minigun" })
 			Weapon(id);
+		var sniper = Bullet<SniperBullet>("sniper");
+		sniper.defaultTrail = Trail("DefaultTrail", sniper.transform);
+		Weapon("sniper", sniper);
+		Weapon("shotgun", Shotgun());
+		Weapon("rockets", Rocket());
+		Weapon("laser", Laser());
 		gold = Drop<Drop>("Gold");
 		crystal = Drop<Drop>("Crystal");
 		elixir = Drop<Elixir>("Elixir");
@@ -71,18 +77,66 @@ public static class Prefabs {
 	}
 
 	/// <summary>
-	/// The gun's barrel with its shell emitter, and its raycast bullet.
+	/// The gun's barrel with its shell emitter, and its bullet: a raycast one unless given.
 	/// </summary>
-	public static void Weapon(string id) {
+	public static void Weapon(string id, Bullet bullet = null) {
 		var canon = Engine.Prefab("Weapon " + id);
 		Host.Add<ParticleSystem>("Shells", canon.transform);
 		Engine.RegisterResource("Weapons/" + id, canon);
-		var bullet = Prefab<PlayerBullet>("Bullet " + id);
+		Engine.RegisterResource("Bullets/" + id, (bullet ?? Bullet<PlayerBullet>(id)).gameObject);
+	}
+
+	static T Bullet<T>(string name) where T : PlayerBullet {
+		var bullet = Prefab<T>("Bullet " + name);
 		bullet.useRayCast = true;
 		bullet.head = Host.Add<exSprite>("Head", bullet.transform);
 		bullet.fireBulletTrail = Trail("FireTrail", bullet.transform);
 		bullet.fastBulletTrail = Trail("FastTrail", bullet.transform);
-		Engine.RegisterResource("Bullets/" + id, bullet.gameObject);
+		return bullet;
+	}
+
+	/// <summary>
+	/// The shell bursts into eight fractions that share its damage; each hits the first enemy its
+	/// trigger touches.
+	/// </summary>
+	static BulletShotgun Shotgun() {
+		var shell = Prefab<BulletShotgun>("Bullet shotgun");
+		shell.fractionPerShot = 8;
+		var fraction = Bullet<PlayerBullet>("fraction");
+		fraction.useRayCast = false;
+		var box = fraction.gameObject.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(10, 10);
+		box.isTrigger = true;
+		shell.fractionPrefab = fraction.gameObject;
+		return shell;
+	}
+
+	/// <summary>
+	/// The rocket flies to the touch and bursts: its trigger circle, off in flight, is the blast.
+	/// </summary>
+	static BulletRocket Rocket() {
+		var rocket = Prefab<BulletRocket>("Bullet rockets");
+		var t = rocket.transform;
+		rocket.bulletCollider = rocket.gameObject.AddComponent<CircleCollider2D>();
+		rocket.bulletCollider.isTrigger = true;
+		rocket.splashExplosion = Host.Add<ParticleSystem>("Splash", t);
+		rocket.mesh = Host.Obj("Mesh", t);
+		rocket.defaultTrail = Trail("DefaultTrail", t);
+		rocket.fireBulletTrail = Trail("FireTrail", t);
+		rocket.fastBulletTrail = Trail("FastTrail", t);
+		rocket.hitSound = Sound("rocket_hit");
+		rocket.flySounds = new[] { Sound("rocket_fly") };
+		return rocket;
+	}
+
+	/// <summary>
+	/// The beam reaches the first enemy on its line (a raycast bullet: that gives it its cast layer).
+	/// </summary>
+	static LaserBullet Laser() {
+		var laser = Prefab<LaserBullet>("Bullet laser");
+		laser.useRayCast = true;
+		laser.laserBody = Host.Add<exSprite>("Beam", laser.transform);
+		return laser;
 	}
 
 	static TrailRenderer Trail(string name, Transform parent) {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,6 +18,49 @@ public class BattleTests {
 		AccountState.LevelProgress = 3;
 		AccountState.Cash = new Cash(500, crystals);
 		Host.StartLevel(Host.ReadLevel(level));
+	}
+
+	/// <summary>
+	/// A level of that many golems on the middle line, one behind another.
+	/// </summary>
+	internal static string Golems(int count) {
+		var pack = @"{ ""prefab"": ""Golem"", ""formation"": ""Center"", ""delay"": 1 }";
+		return @"{ ""progressLevel"": 3, ""caption"": ""Test"", ""waves"": [ { ""packs"": [ "
+			+ string.Join(", ", Enumerable.Repeat(pack, count)) + " ] } ] }";
+	}
+
+	/// <summary>
+	/// Each weapon set on the account fires one shot at the front golem of a file of three: the
+	/// sniper's bullet goes through all three and the laser's beam stops at the first, each hit
+	/// taking the weapon's damage (double when critical); the rockets' blast takes all three, its
+	/// damage falling by a fifth as it grows; the shotgun's eight fractions share its damage.
+	/// </summary>
+	[Fact]
+	public void EveryWeaponHitsAsItsFileSays() {
+		foreach (var (id, damage, hit) in new[] { ("sniper", 50f, 3), ("laser", 20f, 1), ("rockets", 60f, 3), ("shotgun", 5f, 1) }) {
+			Engine.Reset();
+			PlayerPrefs.DeleteAll();
+			Random.InitState(1);
+			Host.Setup();
+			AccountState.WeaponId = id;
+			Host.StartLevel(Host.ReadLevel(Golems(3)));
+			Engine.Run(9);
+			var golems = Enemy.all.OrderBy(e => e.transform.position.x).ToArray();
+			var hits = golems.Select(g => new List<float>()).ToArray();
+			// A finger held for one frame fires one shot.
+			Host.Touch(golems[0].transform.position);
+			for (var i = 0; i < 45; i++) {
+				var hp = golems.Select(g => g.hp).ToArray();
+				Engine.Step();
+				Host.Release();
+				for (var g = 0; g < 3; g++)
+					if (golems[g].hp < hp[g])
+						hits[g].Add(hp[g] - golems[g].hp);
+			}
+			Assert.Equal(hit, hits.Count(h => h.Count > 0));
+			Assert.All(hits.Take(hit), h => Assert.NotEmpty(h));
+			Assert.All(hits.SelectMany(h => h), h => Assert.True(h / damage is >= 0.8f and <= 1 or >= 1.6f and <= 2, id + " " + h));
+		}
 	}
 
 	static void RunUntilDead() {

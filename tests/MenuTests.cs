@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Unibill;
 using UnityEngine;
 using Xunit;
@@ -70,6 +72,23 @@ public class MenuTests {
 		Assert.True(GameObject.Find("ResourceWindow").activeSelf);
 		Assert.Equal(500, AccountState.Cash.gold);
 		Assert.Equal(0, Skills.Get("sniper").Level);
+
+		// In a battle each hit of the bought minigun takes its damage off a golem: 5, or 10
+		// when critical.
+		Host.StartLevel(Host.ReadLevel(BattleTests.Golems(1)));
+		Engine.Run(9);
+		var golem = Enemy.all.Single();
+		var hits = new List<float>();
+		for (var i = 0; i < 60 && hits.Count < 4; i++) {
+			var hp = golem.hp;
+			Host.Touch(golem.transform.position);
+			Engine.Step();
+			if (golem.hp < hp)
+				hits.Add(hp - golem.hp);
+		}
+		Assert.Equal(4, hits.Count);
+		Assert.All(hits, hit => Assert.Contains(hit, new[] { 5f, 10f }));
+		Assert.Contains(5f, hits);
 	}
 
 	[Fact]
