@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using UnityEngine;
@@ -33,21 +35,34 @@ public static class Host {
 	/// Loads a scene and runs frames until it is there.
 	/// </summary>
 	public static void Load(string scene) {
-		Application.LoadLevel(scene);
+		// A scene is left as the game leaves it, with its time, delayed actions and sounds cleared.
+		if (string.IsNullOrEmpty(Application.loadedLevelName))
+			Application.LoadLevel(scene);
+		else
+			UISceneManager.Load(scene, true);
 		for (var i = 0; i < 300 && (i == 0 || Application.loadedLevelName != scene); i++)
 			Engine.Step();
 	}
 
 	/// <summary>
-	/// Starts a level as the menu does and runs frames until its scene is prepared.
+	/// Starts a level from the menu as the menu does and runs frames until its scene is prepared.
 	/// </summary>
 	public static void StartLevel(BaseLevel level) {
-		if (string.IsNullOrEmpty(Application.loadedLevelName))
+		if (!UISceneManager.IsMainMenu)
 			Load("MainMenu");
 		Host.level = level;
 		UISceneManager.LoadGame(level, true);
 		for (var i = 0; i < 300 && (i == 0 || !PrepareManager.finished); i++)
 			Engine.Step();
+	}
+
+	/// <summary>
+	/// The campaign on the map: the tutorial level, then the ProgressLevel files beside the
+	/// program (Levels/), in play order.
+	/// </summary>
+	public static BaseLevel[] Campaign(ProgressLevel tutorial) {
+		var files = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Levels"));
+		return files.Select(f => ReadLevel(File.ReadAllText(f))).OfType<ProgressLevel>().Prepend(tutorial).OrderBy(l => l.progressLevel).ToArray();
 	}
 
 	/// <summary>

@@ -50,6 +50,21 @@ public class Menu : MonoBehaviour {
 		gold.DirectCount = (int)AccountState.Cash.gold;
 		crystal.DirectCount = (int)AccountState.Cash.crystal;
 		OpenScreen(state == MainMenuState.Start ? Screen.Main : (state == MainMenuState.Planets ? Screen.Planets : Screen.Map));
+		NotifyDailyQuests();
+	}
+
+	/// <summary>
+	/// Tells of the first daily quest that has come since the last time, then of the next on Ok.
+	/// </summary>
+	static void NotifyDailyQuests() {
+		foreach (BaseDailyQuest quest in QuestManager.GetQuestsByType<BaseDailyQuest>()) {
+			if (quest.NeedNotify) {
+				quest.NeedNotify = false;
+				quest.Save();
+				UIAlert.Show("New daily quest", string.Format("{0}: {1}", quest.Title, quest.Objective), NotifyDailyQuests);
+				return;
+			}
+		}
 	}
 
 	public static void OpenScreen(Screen screen) {

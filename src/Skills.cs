@@ -72,10 +72,10 @@ public static class Skills {
 	}
 
 	/// <summary>
-	/// Marks as new every open skill not bought and not marked before.
+	/// Marks as new every open skill of the shop's lists not bought and not marked before.
 	/// </summary>
 	public static void CheckIfOpenNew() {
-		foreach (var skill in all.Values.OfType<Skill>()) {
+		foreach (var skill in weaponSkills.Concat(powerSkills).Concat(baseSkills).Select(Get)) {
 			if (!skill.IsLocked && !skill.IsUsable && PlayerPrefs.GetInt("new_" + skill.id, 0) == 0) {
 				PlayerPrefs.SetInt("new_" + skill.id, 1);
 			}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Unibill;
 using UnityEngine;
 using Xunit;
@@ -183,5 +184,47 @@ public class MenuTests {
 		AccountState.WeaponId = "rifle";
 		Menu.RefreshComponents();
 		Assert.Equal("rifle", Sprite("WeaponIcon"));
+	}
+
+	[Fact]
+	public void MapStartsFurthestOpenLevelScreensGoBackSurvivalStarts() {
+		Menu.levelCentered = false;
+		Open(500, 10, 3);
+		AccountState.TutorialStage = TutorialStageEnum.Finished;
+		// Each screen but the main one goes back to it.
+		foreach (var screen in new[] { Menu.Screen.Map, Menu.Screen.Quests, Menu.Screen.Planets }) {
+			Menu.OpenScreen(screen);
+			Tap("Back");
+			Assert.NotNull(GameObject.Find("Menu/Main"));
+		}
+		Tap("Survival");
+		Engine.Run(2);
+		Assert.Equal("Survival", Application.loadedLevelName);
+
+		Host.Load("MainMenu");
+		Tap("Play");
+		Assert.Equal("[12BDE5]Level 04:[-] Frozen Shore", Text("LevelName"));
+		Tap("Start");
+		Engine.Run(2);
+		Assert.Equal("Frozen Shore", LevelGameManager.Level.caption);
+	}
+
+	[Fact]
+	public void NewDailyQuestIsAnnouncedOnce() {
+		Open(500, 10);
+		var quests = QuestManager.quests = new List<BaseQuest> { new DailyMissionQuest(), new DailyKillMobQuest() };
+		BaseDailyQuest.EnableDailyQuestsByTime();
+		Host.Load("MainMenu");
+		Engine.Run(0.5f);
+		Assert.Equal("New daily quest", Text("PopupTitle"));
+		Assert.StartsWith(quests[0].Title + ": ", Text("PopupText"));
+		Tap("Ok");
+		Assert.StartsWith(quests[1].Title + ": ", Text("PopupText"));
+		Tap("Ok");
+		// Cleared and saved, they are not told again.
+		QuestManager.quests = quests.ConvertAll(q => BaseQuest.Load(q.Id, q.Type));
+		Host.Load("MainMenu");
+		Engine.Run(0.5f);
+		Assert.Null(GameObject.Find("PopupWindow"));
 	}
 }

@@ -1,20 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// The main menu "MainMenu": the menu with its screens, the cash and the level map's label, the
-/// skills shop, the alerts, the resource shop and the menu hint with its tutorial. Its level list
-/// holds the level last started.
+/// The main menu "MainMenu": the menu with its screens, each but the main one with a Back, the
+/// cash, the level map with the campaign (Host.Campaign), the Survival button, the skills shop,
+/// the alerts, the resource shop and the menu hint with its tutorial.
 /// </summary>
 public static class MainMenuScene {
 	public static void Build() {
-		Managers.Build();
+		var tutorial = Managers.Build().tutorialLevel;
 		Ui.Camera("Main Camera", null).tag = "MainCamera";
 		var menu = Host.Add<Menu>("Menu", null);
 		var t = menu.transform;
 		menu.screens = new GameObject[5];
 		for (var i = 0; i < 5; i++)
 			menu.screens[i] = Host.Obj(((Menu.Screen)i).ToString(), t);
-		menu.levels = new[] { Host.level ?? ScriptableObject.CreateInstance<ProgressLevel>() };
+		menu.levels = Host.Campaign(tutorial);
 		menu.levelLabel = Ui.Label("LevelName", menu.screens[(int)Menu.Screen.Map].transform);
 		Button.Make("Start", menu.screens[(int)Menu.Screen.Map].transform, menu.OnStartClick);
 		menu.gold = Ui.Count("Gold", t);
@@ -27,8 +27,10 @@ public static class MainMenuScene {
 		Button.Make("SoundButton", t, menu.OnSoundClick);
 		Button.Make("MusicButton", t, menu.OnMusicClick);
 		Button.Make("Play", menu.screens[(int)Menu.Screen.Main].transform, menu.OnPlayClick);
+		Button.Make("Survival", menu.screens[(int)Menu.Screen.Main].transform, () => UISceneManager.LoadSurvival());
 		Open("OpenShop", menu.screens[(int)Menu.Screen.Main].transform, Menu.Screen.Shop);
-		Open("Back", menu.screens[(int)Menu.Screen.Shop].transform, Menu.Screen.Main);
+		for (var i = 1; i < 5; i++)
+			Open("Back", menu.screens[i].transform, Menu.Screen.Main);
 		Shop(menu.screens[(int)Menu.Screen.Shop].transform);
 		GameScene.Alert(null).hint = Hint();
 		menu.tutorials = new[] { ShopTutorial() };

@@ -11,7 +11,7 @@ public static class Managers {
 		{ ""packs"": [ { ""prefab"": ""Scorpion"", ""formation"": ""Wedge"", ""size"": 0, ""width"": 1, ""delay"": 2 } ] },
 		{ ""packs"": [ { ""prefab"": ""Scorpion"", ""formation"": ""Wedge"", ""size"": 1, ""width"": 1, ""delay"": 2 } ] } ] }";
 
-	public static void Build() {
+	public static UISceneManager Build() {
 		var root = Host.Obj("Managers", null);
 		var audio = root.AddComponent<AudioManager>();
 		audio.buttonClickMajor = Prefabs.Sound("click_major");
@@ -33,5 +33,6 @@ public static class Managers {
 		scenes.fadeTween.from = 0;
 		scenes.loadingRoot.SetActive(false);
 		scenes.tutorialLevel = (ProgressLevel)Host.ReadLevel(tutorial);
+		return scenes;
 	}
 }
