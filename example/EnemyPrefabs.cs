@@ -100,6 +100,8 @@ public static class EnemyPrefabs {
 		box.size = new Vector2(40, 40);
 		box.isTrigger = true;
 		kamikadze.trail = Host.Add<ParticleSystem>("Trail", kamikadze.transform);
+		// The default rates, which scouting turns to coins only.
+		kamikadze.customRates = new[] { new BaseDropRate(DropType.Coins, 0.5f), new BaseDropRate(DropType.Elixir, 0.3f) };
 		return kamikadze;
 	}
 
@@ -116,7 +118,7 @@ public static class EnemyPrefabs {
 
 	/// <summary>
 	/// The worm rises for 2 s, spits three bullets per attack, and brings scorpions in waves
-	/// every 6 s while it lives; coins stop after three waves.
+	/// every 6 s while it lives; coins stop from the third wave on.
 	/// </summary>
 	static void Worm() {
 		var worm = Prefabs.Enemy<WormBoss>(MobType.WormBoss, 1000, 0, 10, 10, 300, SoundGroup.None, SoundGroup.None);
@@ -174,11 +176,26 @@ public static class EnemyPrefabs {
 		Clip(frog, "attack2", 2.5f);
 		frog.GetComponentInChildren<BoneAnimation>(true).AddBone("HealSpot");
 		frog.healEffect = Engine.Prefab("Heal");
-		frog.elixirEffect = Engine.Prefab("Drain");
+		frog.elixirEffect = Drain();
 		frog.kamikadzePrefab = kamikadze.gameObject;
 
 		var child = Prefabs.Enemy<FrogMonster>(MobType.FrogMonster, 20, 4, 1, 70, 5, SoundGroup.AttackFrog, SoundGroup.VoiceGotHitFrog);
 		Clip(child, "jump", 1);
 		frog.childPrefab = child.gameObject;
+	}
+
+	/// <summary>
+	/// The elixir drained from a minion: it turns as it flies to the frog, and goes once its
+	/// particles, half a second of them, have died.
+	/// </summary>
+	static GameObject Drain() {
+		var drain = Engine.Prefab("Drain");
+		drain.AddComponent<CFX_AutoRotate>().rotation = new Vector3(0, 0, 90);
+		drain.AddComponent<CFX_AutodestructWhenNoChildren>();
+		drain.AddComponent<CFX_ShurikenThreadFix>();
+		var elixir = Host.Add<ParticleSystem>("Elixir", drain.transform, 10);
+		elixir.duration = elixir.startLifetime = 0.5f;
+		elixir.gameObject.AddComponent<CFX_AutoDestructShuriken>();
+		return drain;
 	}
 }

@@ -19,7 +19,7 @@ public static class PowerPrefabs {
 
 		var lightning = Effect<Lightning>("lightning");
 		lightning.lightningTrailPrefab = Particles("LightningTrail");
-		lightning.lightningExplosionPrefab = Particles("LightningExplosion");
+		lightning.lightningExplosionPrefab = OneShot("LightningExplosion");
 		lightning.lightningStrikePrefab = Prefabs.Prefab<exSpriteAnimation>("LightningStrike").gameObject;
 		lightning.strikeSound = Prefabs.Sound("lightning_strike");
 		lightning.jumpSound = Prefabs.Sound("lightning_jump");
@@ -32,7 +32,9 @@ public static class PowerPrefabs {
 		var psy = Effect<PsyAttack>("psy");
 		psy.explosionPrefab = PsyExplosion();
 		psy.freezeTrailPrefab = Particles("FreezeTrail");
-		psy.enemyFreezeEffect = Particles("FreezeEffect");
+		// The freeze's particles run until PsyAttack stops them.
+		psy.enemyFreezeEffect = OneShot("FreezeEffect");
+		psy.enemyFreezeEffect.GetComponent<ParticleSystem>().loop = true;
 		psy.shotSound = Prefabs.Sound("psy_shot");
 
 		// Each wave sweeps a band from the ship to the right edge.
@@ -78,6 +80,16 @@ public static class PowerPrefabs {
 
 	static GameObject Particles(string name) {
 		return Prefabs.Prefab<ParticleSystem>(name).gameObject;
+	}
+
+	/// <summary>
+	/// A particle effect that is destroyed once its particles (its children's too) have died.
+	/// </summary>
+	static GameObject OneShot(string name) {
+		var effect = Particles(name);
+		effect.AddComponent<CFX_AutoDestructShuriken>();
+		effect.AddComponent<CFX_ShurikenThreadFix>();
+		return effect;
 	}
 
 	/// <summary>

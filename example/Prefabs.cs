@@ -99,6 +99,8 @@ public static class Prefabs {
 	public static GameObject Drop<T>(string name) where T : Drop {
 		var drop = Prefab<T>(name);
 		drop.gameObject.AddComponent<exSprite>();
+		// Its box is what the powers panel fades over.
+		drop.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(40, 40);
 		drop.pickUpSound = Sound(name);
 		if (drop is Elixir e) {
 			e.gameObject.AddComponent<MeshRenderer>();

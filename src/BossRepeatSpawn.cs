@@ -40,8 +40,8 @@ public class BossRepeatSpawn : BaseSpawn
         {
             waveIndex++;
 
-			// After wavesWithMoney waves coins no longer drop.
-			if (waveIndex > wavesWithMoney)
+			// From wave wavesWithMoney onward coins no longer drop.
+			if (waveIndex >= wavesWithMoney)
 			{
 				BonusGenerator.ChangeDefaultRate(DropType.Coins, 0f);
 			}

@@ -92,6 +92,8 @@ public class BattleTests {
 		Start(10);
 		Engine.Run(5);
 		Host.Send("Pause", "OnClick", null);
+		// The frames counted during play show in the pause menu.
+		Assert.Equal("30.00 FPS", GameObject.Find("Fps").GetComponent<UILabel>().text);
 		Host.Send("DoubleSpeed", "OnClick", null);
 		Assert.Equal(2, Time.timeScale);
 		Assert.False(GameObject.Find("PauseMenu"));

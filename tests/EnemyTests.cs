@@ -81,9 +81,12 @@ public class EnemyTests {
 		Assert.Equal(1.5f, came - pointed, 1);
 		Assert.Equal(3, kamikadze);
 		Assert.True(hits > 0 && splat);
-		// Those that reached the ship dropped nothing; one shot down drops.
+		// Those that reached the ship dropped nothing; one shot down drops (its own coin rate,
+		// like the default above, made certain).
 		Assert.Equal(0, Drops());
-		Shoot(Alive(MobType.Kamikadze).OrderBy(e => e.transform.position.x).Last());
+		var last = Alive(MobType.Kamikadze).OrderBy(e => e.transform.position.x).Last();
+		BonusGenerator.SetRate(last.customRates, DropType.Coins, 1);
+		Shoot(last);
 		Engine.Run(0.5f);
 		Assert.True(Drops() > 0);
 	}
@@ -175,8 +178,8 @@ public class EnemyTests {
 		Engine.Run(26);
 		Assert.Equal(4, coins.Count);
 		Assert.Equal(Alive(MobType.Scorpion).Length, 3 * coins.Count);
-		// Coins drop in the first wavesWithMoney waves only.
-		Assert.Equal(new float[] { 1, 1, 1, 0 }, coins);
+		// From wave wavesWithMoney on coins no longer drop.
+		Assert.Equal(new float[] { 1, 1, 0, 0 }, coins);
 		worm.ApplyDamage(worm.MaxHp);
 		Engine.Run(20);
 		Assert.Equal(4, coins.Count);
@@ -193,12 +196,22 @@ public class EnemyTests {
 			called = Mathf.Max(called, Enemy.all.Count(e => e.name.StartsWith("Kamikadze of")));
 		}
 		Assert.True(children >= 5 && called == 5);
-		// Hurt, it drains the minions at the ship.
+		// Hurt, it drains the minions at the ship: each drained elixir turns as it flies, and is
+		// gone once its particles have died, before the 2 s the frog gives it.
 		frog.ApplyDamage(frog.MaxHp / 2);
 		var hp = frog.hp;
 		var minions = Alive(MobType.FrogMonster);
-		Engine.Run(25);
-		Assert.True(frog.hp > hp && minions.Any(e => e.hp < e.MaxHp));
+		var drains = new Dictionary<CFX_AutoRotate, float>();
+		for (var i = 0; i < 30 * 25; i++) {
+			Engine.Step();
+			foreach (var drain in Object.FindObjectsOfType<CFX_AutoRotate>()) {
+				drains.TryAdd(drain, Time.time);
+				var age = Time.time - drains[drain];
+				Assert.True(age < 1.6f);
+				Assert.Equal(age * 90, drain.transform.eulerAngles.z, 1);
+			}
+		}
+		Assert.True(drains.Count > 0 && frog.hp > hp && minions.Any(e => e.hp < e.MaxHp));
 		// Three minutes after it came it walks to the ship and bites.
 		Assert.Equal(280, frog.transform.position.x);
 		frog.spawnTime -= 180;

@@ -47,6 +47,13 @@ public class PowerTests {
 		Host.Send("Power1", "OnPress", true);
 		Engine.Run(2);
 		Assert.All(Enemy.all, e => Assert.True(e.hp < hp[e]));
+
+		// The lightning's blast on a creature, kept 5 s by WorldRoot, goes once its particles die.
+		var blast = WorldRoot.CreateEffect(golem.transform, Resources.Load<GameObject>("Powers/lightning").GetComponent<Lightning>().lightningExplosionPrefab);
+		Engine.Run(1);
+		Assert.True(blast != null);
+		Engine.Run(2);
+		Assert.True(blast == null);
 	}
 
 	[Fact]

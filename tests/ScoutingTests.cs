@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,14 +9,14 @@ public class ScoutingTests {
 		""waveInterval"": 1, ""waves"": [ { ""packs"": [ { ""prefab"": ""IceRock"", ""formation"": ""Center"", ""delay"": 2 },
 		{ ""prefab"": ""HardRock"", ""formation"": ""Center"", ""delay"": 2 } ] } ] }";
 
-	static void Start(bool tutorialDone, int complexity = 1) {
+	static void Start(bool tutorialDone, string complexity = "1") {
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Host.Setup();
 		AccountState.Cash = new Cash(500, 10);
 		if (tutorialDone)
 			PlayerPrefs.SetInt("MovementTutorial", 1);
-		Host.StartLevel(Host.ReadLevel(level.Replace("{0}", complexity.ToString())));
+		Host.StartLevel(Host.ReadLevel(level.Replace("{0}", complexity)));
 	}
 
 	static float View { get { return Camera.main.transform.position.x; } }
@@ -62,8 +63,29 @@ public class ScoutingTests {
 	}
 
 	[Fact]
+	public void KamikadzeComeWithTheirSoundAndDropCoinsOnly() {
+		Start(true, "1, \"randomEnemyPrefab\": \"Kamikadze\", \"randomEnemyInterval\": 4");
+		var log = new List<string>();
+		Engine.onLog = log.Add;
+		var killed = 0;
+		for (var i = 0; i < 30 * 12; i++) {
+			Engine.Step();
+			foreach (var kamikadze in Enemy.all.Where(e => e.type == MobType.Kamikadze && !e.IsDead).ToList()) {
+				var elixir = Elixir.spawned;
+				var drops = BonusGenerator.instance.GetComponentsInChildren<MovementDrop>().Length;
+				kamikadze.ApplyDamage(kamikadze.hp);
+				Assert.Equal(elixir, Elixir.spawned);
+				Assert.True(BonusGenerator.instance.GetComponentsInChildren<MovementDrop>().Length > drops);
+				killed++;
+			}
+		}
+		Assert.True(killed > 1);
+		Assert.DoesNotContain(log, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
 	public void CrashStopsTheWorldUntilRevived() {
-		Start(true, 25);
+		Start(true, "25");
 		for (var i = 0; i < 20 && Base.instance.life > 0; i++)
 			Engine.Run(1);
 		Assert.True(MovementGameManager.IsPaused);

@@ -94,6 +94,12 @@ public class TutorialTests {
 		Assert.True(Time.timeScale < 0.1f);
 		var snake = Enemy.all.First();
 		Assert.Equal(LayerMask.NameToLayer("Highlight"), snake.gameObject.layer);
+		// The highlight camera draws within the scanner's frame of 200 units put over the snake.
+		var view = GameMenu.instance.highlightCamera;
+		var at = Camera.main.WorldToViewportPoint(snake.transform.position);
+		Assert.Equal(at.x, view.rect.x + view.rect.width / 2, 2);
+		Assert.Equal(at.y, view.rect.y + view.rect.height / 2, 2);
+		Assert.Equal(100, view.orthographicSize, 1);
 
 		Host.Send("Scanner", "OnClick", null);
 		Assert.Equal(1, Time.timeScale);

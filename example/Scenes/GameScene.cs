@@ -98,7 +98,7 @@ public static class GameScene {
 	public static GameMenu Menu(PlayerFireSystem fire) {
 		var menu = Host.Add<GameMenu>("GameMenu", null);
 		var t = menu.transform;
-		Ui.Camera("UI Camera", t);
+		var ui = Ui.Camera("UI Camera", t);
 		menu.highlightCamera = Ui.Camera("HighlightCamera", t);
 		menu.fireSystem = fire;
 		menu.healthBar = Host.Add<UISlider>("HealthBar", t);
@@ -114,8 +114,16 @@ public static class GameScene {
 		menu.crystalTween = Ui.Tween<TweenScale>(menu.crystalLabel.gameObject);
 		menu.goldTween.from = menu.crystalTween.from = new Vector3(1.3f, 1.3f, 1);
 
-		menu.powers = Host.Obj("Powers", t);
+		// The powers panel along the bottom fades while a drop or an enemy is under it.
+		menu.powers = Host.Add<UISprite>("Powers", t, 0, -230).gameObject;
 		menu.powers.tag = "UI_Powers";
+		var box = menu.powers.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(400, 80);
+		box.isTrigger = true;
+		var dim = Ui.Tween<TweenAlpha>(menu.powers);
+		dim.to = 0.3f;
+		dim.duration = 0.5f;
+		menu.powers.AddComponent<UIFade>().tweens = new[] { dim };
 		for (var i = 0; i < 3; i++) {
 			var button = Host.Add<UIPowerButton>("Power" + i, menu.powers.transform);
 			button.slot = i;
@@ -143,6 +151,12 @@ public static class GameScene {
 		menu.scanner.followTarget = menu.scanner.gameObject.AddComponent<UIFollowTarget>();
 		menu.scanner.title = Ui.Label("Title", menu.scanner.transform);
 		menu.scanner.description = Ui.Label("Description", menu.scanner.transform);
+		// The highlight camera draws within the scanner's frame, put over the scanned enemy.
+		var viewport = menu.highlightCamera.gameObject.AddComponent<UIViewport>();
+		viewport.sourceCamera = ui;
+		viewport.topLeft = Host.Obj("TopLeft", menu.scanner.transform, -100, 100).transform;
+		viewport.bottomRight = Host.Obj("BottomRight", menu.scanner.transform, 100, -100).transform;
+		viewport.fullSize = 270;
 
 		menu.victory = Victory(t);
 		menu.defeat = Defeat(t);
@@ -239,19 +253,22 @@ public static class GameScene {
 		Button.Make("Pause", parent, pause.OnPauseClick).gameObject.AddComponent<UIBlocker>();
 		Button.Make("Resume", pause.transform, pause.OnResumeClick);
 		Button.Make("Exit", pause.transform, pause.OnExitClick);
-		var cheat = Host.Add<CheatMenu>("Cheats", pause.transform);
+		// The cheat menu counts frames while the game runs; its label and buttons show in the
+		// pause menu.
+		var cheat = Host.Add<CheatMenu>("CheatMenu", parent);
+		var cheats = Host.Obj("Cheats", pause.transform).transform;
 		cheat.pauseMenu = pause;
-		cheat.fpsLabel = Ui.Label("Fps", cheat.transform);
-		Button.Make("HalfSpeed", cheat.transform, cheat.OnHalfSpeed);
-		Button.Make("NormalSpeed", cheat.transform, cheat.OnNormalSpeed);
-		Button.Make("DoubleSpeed", cheat.transform, cheat.OnDoubleSpeed);
-		Button.Make("QuadSpeed", cheat.transform, cheat.OnQuadSpeed);
-		Button.Make("Win", cheat.transform, cheat.OnLevelWin);
-		Button.Make("WinDrop", cheat.transform, cheat.OnLevelWinDrop);
-		Button.Make("Win1", cheat.transform, cheat.OnWin1);
-		Button.Make("Win2", cheat.transform, cheat.OnWin2);
-		Button.Make("Win3", cheat.transform, cheat.OnWin3);
-		Button.Make("Lose", cheat.transform, cheat.OnDefeat);
+		cheat.fpsLabel = Ui.Label("Fps", cheats);
+		Button.Make("HalfSpeed", cheats, cheat.OnHalfSpeed);
+		Button.Make("NormalSpeed", cheats, cheat.OnNormalSpeed);
+		Button.Make("DoubleSpeed", cheats, cheat.OnDoubleSpeed);
+		Button.Make("QuadSpeed", cheats, cheat.OnQuadSpeed);
+		Button.Make("Win", cheats, cheat.OnLevelWin);
+		Button.Make("WinDrop", cheats, cheat.OnLevelWinDrop);
+		Button.Make("Win1", cheats, cheat.OnWin1);
+		Button.Make("Win2", cheats, cheat.OnWin2);
+		Button.Make("Win3", cheats, cheat.OnWin3);
+		Button.Make("Lose", cheats, cheat.OnDefeat);
 	}
 
 	public static AlertManager Alert(Transform parent) {

@@ -23,6 +23,7 @@ public static class MovementScene {
 		manager.moveSounds = new[] { Prefabs.Sound("plane_move") };
 		var spawn = Host.Add<MovementSpawn>("Spawn", manager.transform);
 		spawn.spawnPoint = Host.Obj("SpawnPoint", scroll.transform, WorldRoot.Right + 40).transform;
+		spawn.kamikadzeSpawnSound = Prefabs.Sound("kamikadze");
 		spawn.tutorialWave = ScriptableObject.CreateInstance<Wave>();
 		foreach (var rock in new[] { MobType.IceRock, MobType.HardRock })
 			spawn.tutorialWave.packs.Add(new Wave.WavePack { prefab = Enemy.MobTypeToPrefab(rock), formation = Formation.Type.Center, delay = 2 });
