@@ -57,12 +57,14 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// The campaign on the map: the tutorial level, then the ProgressLevel files beside the
-	/// program (Levels/), in play order.
+	/// The levels on the map: the tutorial level, then the ProgressLevel files beside the
+	/// program (Levels/), in play order, then the MovementLevel files by stage.
 	/// </summary>
 	public static BaseLevel[] Campaign(ProgressLevel tutorial) {
 		var files = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Levels"));
-		return files.Select(f => ReadLevel(File.ReadAllText(f))).OfType<ProgressLevel>().Prepend(tutorial).OrderBy(l => l.progressLevel).ToArray();
+		var levels = files.Select(f => ReadLevel(File.ReadAllText(f))).ToArray();
+		var campaign = levels.OfType<ProgressLevel>().Prepend(tutorial).OrderBy(l => l.progressLevel);
+		return campaign.Concat<BaseLevel>(levels.OfType<MovementLevel>().OrderBy(l => l.stage)).ToArray();
 	}
 
 	/// <summary>

@@ -27,6 +27,7 @@ public class Menu : MonoBehaviour {
 	// set from editor
 	public GameObject[] screens;
 	public BaseLevel[] levels;
+	public GameObject[] newMarks;
 	public UILabel levelLabel;
 	public UICountLabel gold;
 	public UICountLabel crystal;
@@ -85,6 +86,9 @@ public class Menu : MonoBehaviour {
 		instance.gold.Count = (int)AccountState.Cash.gold;
 		instance.crystal.Count = (int)AccountState.Cash.crystal;
 		instance.levelLabel.text = instance.levels[selected].MapName;
+		for (int i = 0; i < instance.newMarks.Length; i++) {
+			instance.newMarks[i].SetActive(instance.levels[i].IsNew);
+		}
 		string quests = string.Empty;
 		foreach (BaseQuest quest in QuestManager.quests) {
 			if (quest.IsVisibleToUser) {
@@ -116,6 +120,16 @@ public class Menu : MonoBehaviour {
 			UISceneManager.LoadTutorial();
 		} else {
 			OpenScreen(Screen.Map);
+		}
+	}
+
+	/// <summary>
+	/// Selects a level of the map; one not open leaves the selection as it was.
+	/// </summary>
+	public void OnLevelClick(int index) {
+		if (levels[index].IsOpen) {
+			selected = index;
+			RefreshComponents();
 		}
 	}
 

@@ -205,7 +205,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void MapStartsFurthestOpenLevelScreensGoBackSurvivalStarts() {
+	public void MapStartsChosenOpenLevelScreensGoBackSurvivalStarts() {
 		Menu.levelCentered = false;
 		Open(500, 10, 3);
 		AccountState.TutorialStage = TutorialStageEnum.Finished;
@@ -222,9 +222,35 @@ public class MenuTests {
 		Host.Load("MainMenu");
 		Tap("Play");
 		Assert.Equal("[12BDE5]Level 04:[-] Frozen Shore", Text("LevelName"));
+		// The furthest open level and the open scouting level are marked new.
+		Assert.NotNull(GameObject.Find("Level04/New"));
+		Assert.NotNull(GameObject.Find("ScoutingI/New"));
+		Assert.Null(GameObject.Find("Level03/New"));
+		// A level beyond the furthest open one is not chosen.
+		Tap("Level05");
+		Assert.Equal("[12BDE5]Level 04:[-] Frozen Shore", Text("LevelName"));
+
+		// An earlier level chosen and won again completes the daily quest for it.
+		var quest = new DailyMissionQuest { Level = 2 };
+		QuestManager.quests = new List<BaseQuest> { quest };
+		BaseDailyQuest.EnableDailyQuestsByTime();
+		LevelGameManager.Scan(MobType.Snake);
+		Tap("Level03");
+		Assert.Equal("[12BDE5]Level 03:[-] Snake Pass", Text("LevelName"));
+		Tap("Start");
+		QuestTests.Fight();
+		Assert.Equal("Snake Pass", LevelGameManager.Level.caption);
+		Assert.Equal(QuestStatus.Completed, quest.Status);
+		Assert.Equal(3, AccountState.LevelProgress);
+
+		// The scouting level, after the campaign, starts the Movement scene.
+		Host.Load("MainMenu");
+		Menu.OpenScreen(Menu.Screen.Map);
+		Tap("ScoutingI");
+		Assert.Equal("Scouting [12BDE5]I[-]", Text("LevelName"));
 		Tap("Start");
 		Engine.Run(2);
-		Assert.Equal("Frozen Shore", LevelGameManager.Level.caption);
+		Assert.Equal("Movement", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -16,6 +16,13 @@ public class QuestTests {
 	// The finger holds on the creatures line by line until the victory screen shows.
 	internal static void Win(string json) {
 		Host.StartLevel(Host.ReadLevel(json));
+		Fight();
+	}
+
+	/// <summary>
+	/// Fires on the three middle lines until the level started is won.
+	/// </summary>
+	internal static void Fight() {
 		for (var i = 0; i < 30 && !GameMenu.instance.victory.gameObject.activeSelf; i++) {
 			Host.Touch(new Vector3(-248, (i % 3 - 1) * 60));
 			Engine.Run(2);

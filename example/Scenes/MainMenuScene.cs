@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The main menu "MainMenu": the menu with its screens, each but the main one with a Back, the
-/// cash, the level map with the campaign (Host.Campaign), the Survival button, the skills shop,
-/// the alerts, the resource shop and the menu hint with its tutorial.
+/// cash, the level map with a button for each level (Host.Campaign), the Survival button, the
+/// skills shop, the alerts, the resource shop and the menu hint with its tutorial.
 /// </summary>
 public static class MainMenuScene {
 	public static void Build() {
@@ -17,6 +17,15 @@ public static class MainMenuScene {
 		menu.levels = Host.Campaign(tutorial);
 		menu.levelLabel = Ui.Label("LevelName", menu.screens[(int)Menu.Screen.Map].transform);
 		Button.Make("Start", menu.screens[(int)Menu.Screen.Map].transform, menu.OnStartClick);
+		// A button for each level, "Level05" or "ScoutingI", with its new mark.
+		menu.newMarks = new GameObject[menu.levels.Length];
+		for (var i = 0; i < menu.levels.Length; i++) {
+			var index = i;
+			var name = (menu.levels[i] is MovementLevel ? "Scouting" : "Level") + menu.levels[i].ShortName;
+			var mark = Ui.Sprite("New", Button.Make(name, menu.screens[(int)Menu.Screen.Map].transform, () => menu.OnLevelClick(index)).transform);
+			mark.spriteName = "new";
+			menu.newMarks[i] = mark.gameObject;
+		}
 		menu.gold = Ui.Count("Gold", t);
 		menu.crystal = Ui.Count("Crystal", t);
 		menu.questsLabel = Ui.Label("Quests", menu.screens[(int)Menu.Screen.Quests].transform);
