@@ -128,7 +128,7 @@ public class AudioManager : MonoBehaviour
             player.time = pauseTime;
             player.Play();
             pauseTime = -1;
-            soundEndTime = Time.time + player.clip.length;
+            soundEndTime = Time.time + player.clip.length - player.time;
          }
       } 
 

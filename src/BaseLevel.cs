@@ -86,9 +86,9 @@ public abstract class BaseLevel : ScriptableObject {
 
 	public virtual float FillReward() {
 		var reward = 0f;
-		// Unlike the other sums, null waves are not skipped here.
 		foreach (var wave in waves)
-			reward += wave.FillReward();
+			if (wave != null)
+				reward += wave.FillReward();
 				
 		return reward * drop;
 	}
@@ -96,7 +96,8 @@ public abstract class BaseLevel : ScriptableObject {
     public float FillElixir() {
         var reward = 0f;
         foreach (var wave in waves)
-            reward += wave.FillElixir();
+            if (wave != null)
+                reward += wave.FillElixir();
         if(randomEnemyPrefab == null)
             return reward;
         // One random enemy is assumed per interval over the whole level, e.g. Duration 300 and

@@ -66,12 +66,12 @@ public abstract class BaseSpawn : PreparableObject
             {
                 yield return StartCoroutine("SpawnWait", pack.delay);
             }
+        }
 
-            // Runs after every pack, so it fires once per pack rather than once per wave.
-            if (onEndWave != null)
-            {
-                onEndWave.Invoke(wave);
-            }
+        // Runs once the last pack is out, so it fires once per wave.
+        if (onEndWave != null)
+        {
+            onEndWave.Invoke(wave);
         }
 	}
 

@@ -115,9 +115,9 @@ public class BonusGenerator : MonoBehaviour
                 
                 for (int i = 0; i < partCount; i++)
                 {
-                    // Each part is about total/parts, plus or minus 25%, capped at the total;
+                    // Each part is about total/parts, plus or minus 25%, capped at what is left;
                     // empty parts are skipped.
-                    int goldPart = Mathf.Min(goldTotal, 
+                    int goldPart = Mathf.Min(goldLeft, 
                         Mathf.RoundToInt(Util.RandomByPercent(goldTotal * 1f / partCount, 0.25f)));
                             
                     if (i == partCount - 1)
@@ -129,8 +129,6 @@ public class BonusGenerator : MonoBehaviour
                     if (goldPart == 0)
                         continue;
 
-                    // goldLeft can go negative if earlier parts overshoot, and then the last part
-                    // is zero or less.
                     goldLeft -= goldPart;
 
                     DropItem(enemy, prefab, string.Format("+{0}", goldPart), Color.yellow, bonusZ,
@@ -226,8 +224,8 @@ public class BonusGenerator : MonoBehaviour
         var throwDuration = isBoss ? 1.7f : 0.7f;
 
         var rangeY = new Range(
-            Mathf.Max(-0.5f * totalDistance, WorldRoot.Bottom + dropPosition.y),
-            Mathf.Min(0.5f * totalDistance, WorldRoot.Top + dropPosition.y)
+            Mathf.Max(-0.5f * totalDistance, WorldRoot.Bottom - dropPosition.y),
+            Mathf.Min(0.5f * totalDistance, WorldRoot.Top - dropPosition.y)
         );
         if (!rangeY.IsValid)
         {

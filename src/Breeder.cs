@@ -34,7 +34,7 @@ public class Breeder : MeleeEnemy
 		
 		var spawnState = FiniteStateMachine.State.WithName(SPAWN)
 							.AddEntryActions(new Action[]{PlayAnimationAction(SPAWN), InvokeOnAnimationEndAction(SPAWN, "ReturnToIdle")})
-							.AddExitActions(new Action[]{CancelInvokeAction("ReturnToIdle"), CancelInvokeAction("KamikadzeCheck")});
+							.AddExitActions(new Action[]{CancelInvokeAction("ReturnToIdle")});
 		stateMachine.AddStates(spawnState);
 		// Entering attack or death stops further periodic spawns for this life.
 		stateMachine[ATTACK].AddEntryActions(CancelInvokeAction("Spawn"));

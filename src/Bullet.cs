@@ -126,6 +126,7 @@ public class Bullet : RecyclableObject
 		if (isDead)
 			return null;
 
+		this.hitPosition = hitPosition;
 		if (!wasHit)
 		{
 			wasHit = true;
@@ -218,6 +219,7 @@ public class Bullet : RecyclableObject
 		// Callbacks are cleared so a reused bullet does not notify a previous owner.
 		onBulletHit = null;
 		onBulletDeath = null;
+		wasHit = false;
 		alreadyHit.Clear();
 	}
 

@@ -108,7 +108,7 @@ public class CheatMenu : MonoBehaviour
         foreach (Enemy chameleon in Enemy.all)
         {
             if (chameleon.IsDead)
-                return;
+                continue;
             chameleon.ApplyDamage(10f * BaseGameManager.Complexity);
         }
     }

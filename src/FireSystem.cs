@@ -73,6 +73,7 @@ public abstract class FireSystem : PreparableObject {
 
 	public void EndFire () {
 		isFiring = false;
+		isStoppingFire = false;
 		StopCoroutine ("Firing");
 	}
 

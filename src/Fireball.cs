@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class Fireball : PowerDragDrop
@@ -34,11 +35,13 @@ public class Fireball : PowerDragDrop
         float damage = Balance.Get("fireball.damage", power.Level);
 
         float actualDamage = 0f;
-        // Damage adds up across blasts not yet applied, so an enemy in an overlap of two blasts
-        // takes double.
+        // Only the blast nearest the collider that touched the enemy adds its damage; an enemy in
+        // an overlap of two blasts is touched by both colliders and takes double.
+        Vector3 centre = transform.InverseTransformPoint(collider.transform.position);
+        float nearest = effectStartPoints.Min(p => (p.point - centre).sqrMagnitude);
         foreach(EffectStartPoint p in effectStartPoints)
         {
-            if(p.damagedEnemies.Contains(enemy))
+            if(p.damagedEnemies.Contains(enemy) || (p.point - centre).sqrMagnitude > nearest)
                 continue;
             
             p.damagedEnemies.Add(enemy);

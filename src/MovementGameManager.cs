@@ -179,7 +179,7 @@ public class MovementGameManager : BaseGameManager
                     endAnimation = "turn_right_end";
                 }
 
-                // The move sound plays once per turn; EndAnimation re-arms it.
+                // The move sound plays once per turn; EndAnimation and lifting the finger re-arm it.
                 if (Mathf.Abs(movedSinceIdle) > 10 && moveSoundPlayed == false)
                 {
                     AudioManager.PlayRandomShot(moveSounds, SoundGroup.None, 1.0f);
@@ -192,6 +192,7 @@ public class MovementGameManager : BaseGameManager
         {
             movedInDirection = 0f;
             movedSinceIdle = 0f;
+            moveSoundPlayed = false;
             // Reports the ship's height back to the joystick on a -1..1 scale, e.g. y = H/4 gives
             // 0.5.
             lastPosition = 2.0f * Base.Root.position.y / WorldRoot.H / maxMoves;

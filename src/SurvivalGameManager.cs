@@ -5,7 +5,7 @@ public class SurvivalGameManager : BaseGameManager
     int totalCount = 0;
     int killedThisLevel = 0;
     /// <summary>
-    /// Grows 20% after each pack, raising difficulty.
+    /// Grows 20% after each wave, raising difficulty.
     /// </summary>
     private float complexityModifier = 1f;
 
@@ -21,9 +21,8 @@ public class SurvivalGameManager : BaseGameManager
     {
         get
         {
-            // Share of the current wave killed; a wave with zero enemies divides to infinity and
-            // clamps to 1.
-            return Mathf.Clamp01((float)killedThisLevel / totalCount);
+            // Share of the current wave killed; a wave with zero enemies counts as 1.
+            return totalCount == 0 ? 1f : Mathf.Clamp01((float)killedThisLevel / totalCount);
         }
     }
 

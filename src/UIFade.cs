@@ -15,9 +15,10 @@ public class UIFade : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D c)
     {
-        foreach (TweenAlpha ta in tweens)
-            ta.PlayReverse();
         set.Remove(c.gameObject);
+        if (set.Count == 0)
+            foreach (TweenAlpha ta in tweens)
+                ta.PlayReverse();
     }
 
     void FixedUpdate()

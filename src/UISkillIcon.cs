@@ -27,7 +27,10 @@ public class UISkillIcon : GameStart {
 			GetComponent<Collider2D>().enabled = false;
 			return;
 		}
-		
+
+		// A cell left blank by an earlier null skill shows its icon and takes taps again.
+		icon.gameObject.SetActive(true);
+		GetComponent<Collider2D>().enabled = true;
 		UIPowerButton.SetIcon( icon, skill.id, skill.IsUsable );
 		
 		// Premium skills show their badge even when usable.

@@ -43,7 +43,7 @@ public class Wave : ScriptableObject {
 	public float Duration {
 		get {
 			// A single-pack wave is a boss fight with a fixed length regardless of speed.
-			if(packs.Count == 1) {
+			if(packs.Count == 1 && packs[0] != null && packs[0].prefab != null) {
 				var type = packs[0].prefab.type;
 				if(type == MobType.FlyBoss)
 					return 180f;

@@ -38,13 +38,7 @@ public class BattleTests {
 	[Fact]
 	public void EveryWeaponHitsAsItsFileSays() {
 		foreach (var (id, damage, hit) in new[] { ("sniper", 50f, 3), ("laser", 20f, 1), ("rockets", 60f, 3), ("shotgun", 5f, 1) }) {
-			Engine.Reset();
-			PlayerPrefs.DeleteAll();
-			Random.InitState(1);
-			Host.Setup();
-			AccountState.WeaponId = id;
-			Host.StartLevel(Host.ReadLevel(Golems(3)));
-			Engine.Run(9);
+			Arm(id, 9);
 			var golems = Enemy.all.OrderBy(e => e.transform.position.x).ToArray();
 			var hits = golems.Select(g => new List<float>()).ToArray();
 			// A finger held for one frame fires one shot.
@@ -61,6 +55,36 @@ public class BattleTests {
 			Assert.All(hits.Take(hit), h => Assert.NotEmpty(h));
 			Assert.All(hits.SelectMany(h => h), h => Assert.True(h / damage is >= 0.8f and <= 1 or >= 1.6f and <= 2, id + " " + h));
 		}
+	}
+
+	/// <summary>
+	/// The weapon on the account, the file of three golems come that many seconds.
+	/// </summary>
+	static void Arm(string id, float seconds) {
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Random.InitState(1);
+		Host.Setup();
+		AccountState.WeaponId = id;
+		Host.StartLevel(Host.ReadLevel(Golems(3)));
+		Engine.Run(seconds);
+	}
+
+	/// <summary>
+	/// The sniper's bullet, spent in the golems near the ship, stops just past them while its
+	/// trail fades.
+	/// </summary>
+	[Fact]
+	public void SpentBulletStopsPastItsLastHit() {
+		Arm("sniper", 30);
+		var last = Enemy.all.Max(e => e.transform.position.x);
+		Host.Touch(Enemy.all[0].transform.position);
+		Engine.Step();
+		Host.Release();
+		Engine.Run(0.2f);
+		var bullet = Object.FindObjectsOfType<SniperBullet>().Single();
+		Assert.False(bullet.head.enabled);
+		Assert.InRange(bullet.transform.position.x, last, last + 150);
 	}
 
 	static void RunUntilDead() {

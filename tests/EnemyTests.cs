@@ -53,9 +53,13 @@ public class EnemyTests {
 			// Knockback pushes it back against its Con.
 			enemy.ApplyDamage(1, 30, Vector3.right);
 			Assert.Equal(x + 30 / enemy.Con, enemy.transform.position.x, 3);
+			// Killed at the top edge, it throws its drops no higher than the edge.
+			enemy.transform.position += Vector3.up * (WorldRoot.Top - 10 - enemy.transform.position.y);
 			Shoot(enemy);
 			Engine.Run(0.5f);
 			Assert.True(enemy.IsDead && Drops() > 0);
+			Engine.Run(0.5f);
+			Assert.All(BonusGenerator.instance.GetComponentsInChildren<Drop>(), d => Assert.True(d.transform.localPosition.y <= WorldRoot.Top, type + " " + d.transform.localPosition));
 		}
 	}
 
@@ -92,7 +96,8 @@ public class EnemyTests {
 	}
 
 	static Enemy Boss(int level, MobType type) {
-		Start(level, Pack(type.ToString(), "Single"));
+		// A small drop multiplier: the boss's few coins are split into more parts than they make.
+		Start(level, Pack(type.ToString(), "Single"), ", \"drop\": 0.017");
 		Base.instance.life = Base.instance.maxLife = 100000;
 		Engine.Run(3.5f);
 		Assert.Equal("Boss!!!", GameMenu.instance.infoLabel.text);
@@ -115,6 +120,9 @@ public class EnemyTests {
 		while (!GameMenu.instance.victory.gameObject.activeSelf && Time.time < dead + 20)
 			Engine.Step();
 		Assert.InRange(Time.time - dead, 6, 10);
+		// The drops left are collected: each coin part shows what it adds, none less than nothing.
+		var taken = Object.FindObjectOfType<HUDRoot>().GetComponentsInChildren<UILabel>().Select(l => l.text).ToList();
+		Assert.DoesNotContain(taken, t => t.StartsWith("+-"));
 	}
 
 	[Fact]

@@ -57,6 +57,20 @@ public class PowerTests {
 	}
 
 	[Fact]
+	public void EachFireballHurtsWhatItsOwnBlastReaches() {
+		Start(("level_fireball.count", 1));
+		var hp = Enemy.all.ToDictionary(e => e, e => e.hp);
+		Host.Send("Power0", "OnPress", true);
+		Host.Touch(Front.transform.position);
+		Engine.Run(0.5f);
+		Host.Drop(null);
+		Engine.Run(2);
+		// Two blasts of 50: a golem takes 50 for each one that reaches it, and some only one.
+		Assert.All(Enemy.all, e => Assert.Contains(hp[e] - e.hp, new[] { 0f, 50, 100 }));
+		Assert.Contains(Enemy.all, e => hp[e] - e.hp == 50);
+	}
+
+	[Fact]
 	public void ManaIsSpentRefundedAndRequired() {
 		Start();
 		Host.Send("Power0", "OnPress", true);

@@ -138,14 +138,13 @@ public class ScoutingTests {
 		Host.Load("Survival");
 		Engine.Run(0.5f);
 		Assert.Equal(1, BaseGameManager.Complexity, 3);
-		// Each pack makes the next 20% stronger.
+		// The wave's packs come at the same strength; the first wave's packs last 30 s or more,
+		// and once they are all out the next wave is 20% stronger, waiting for the field to be clear.
 		Engine.Run(3);
-		var packs = System.Math.Log(BaseGameManager.Complexity) / System.Math.Log(1.2);
-		Assert.True(packs >= 1);
-		Assert.Equal(System.Math.Round(packs), packs, 3);
-		// The first wave's packs last 30 s or more; the next wave waits for the field to be clear.
+		Assert.Equal(1, BaseGameManager.Complexity, 3);
 		Base.instance.godMod = true;
 		Engine.Run(40);
+		Assert.Equal(1.2f, BaseGameManager.Complexity, 3);
 		var count = Enemy.all.Count;
 		Engine.Run(5);
 		Assert.Equal(count, Enemy.all.Count);

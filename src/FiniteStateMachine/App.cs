@@ -64,9 +64,9 @@ public class UISkillList : MonoBehaviour {
 			}
 		}
 		
-		// target stays null when no toggle prefix matches or the list is empty, so this line needs
-		// at least one skill id in the chosen list.
-		target.Activate();
+		// target stays null when no toggle prefix matches or the list is empty: nothing is selected.
+		if (target != null)
+			target.Activate();
 	}
 }
 
