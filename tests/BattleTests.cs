@@ -58,7 +58,7 @@ public class BattleTests {
 	}
 
 	/// <summary>
-	/// The weapon on the account, the file of three golems come that many seconds.
+	/// A new account armed with the weapon, and the file of three golems played that many seconds.
 	/// </summary>
 	static void Arm(string id, float seconds) {
 		Engine.Reset();
