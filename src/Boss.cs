@@ -99,8 +99,8 @@ public class WormBoss : Boss
 		// Regen speed ramps from 0 to 1 over 5 seconds of no damage (0.2 per second).
 		hpRegenSpeed = Mathf.Clamp01(hpRegenSpeed + 0.2f * Time.deltaTime);
 
-		// Sound starts above 0.4 below 99% HP and stops below 0.2 or above it, so the gaps keep it
-		// from toggling every frame.
+		// Sound starts above 0.4 while HP is under 99%, and stops below 0.2 or over 99% HP, so the
+		// gaps keep it from toggling every frame.
 		if (hpRegenSpeed > 0.4f && regenerationSoundId == -1 && hp <= 0.99f * MaxHp)
 		{
 			regenerationSoundId = sounds.PlayForTag("Regeneration", SoundGroup.None, false);
