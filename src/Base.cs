@@ -31,7 +31,7 @@ public class Base : Structure
 		instance = this;
 		boneAnimation.RegisterUserTriggerDelegate(OnAnimationEvent);
 
-		baseRoot = transform.parent.transform;
+		baseRoot = transform.parent;
 
 		//Balance
 		instance.maxLife = Balance.GetCurrent("life");
@@ -90,36 +90,35 @@ public class Base : Structure
 		// armorDestroyEffects needs two entries per threshold, ten in all.
 		var armorLifes = new[]{0.8f, 0.6f, 0.4f, 0.2f, 0};
 
-		var lifePercent = additionalLife / maxLife;
-		boneAnimation.HideBone("Armor_ShoulderLeft", lifePercent <= armorLifes[4]);
-		boneAnimation.HideBone("Armor_ShoulderRight", lifePercent <= armorLifes[4]);
-		boneAnimation.HideBone("Armor_Head", lifePercent < armorLifes[3]);
-		boneAnimation.HideBone("Armor_LegLeft", lifePercent < armorLifes[2]);
-		boneAnimation.HideBone("Armor_LegRight", lifePercent < armorLifes[2]);
-		boneAnimation.HideBone("Armor_LittleLegLeft", lifePercent < armorLifes[1]);
-		boneAnimation.HideBone("Armor_LittleLegRight", lifePercent < armorLifes[1]);
-		boneAnimation.HideBone("Armor_WingLeft", lifePercent < armorLifes[0]);
-		boneAnimation.HideBone("Armor_WingRight", lifePercent < armorLifes[0]);
+		var additionalLifePercent = additionalLife / maxLife;
+		boneAnimation.HideBone("Armor_ShoulderLeft", additionalLifePercent <= armorLifes[4]);
+		boneAnimation.HideBone("Armor_ShoulderRight", additionalLifePercent <= armorLifes[4]);
+		boneAnimation.HideBone("Armor_Head", additionalLifePercent < armorLifes[3]);
+		boneAnimation.HideBone("Armor_LegLeft", additionalLifePercent < armorLifes[2]);
+		boneAnimation.HideBone("Armor_LegRight", additionalLifePercent < armorLifes[2]);
+		boneAnimation.HideBone("Armor_LittleLegLeft", additionalLifePercent < armorLifes[1]);
+		boneAnimation.HideBone("Armor_LittleLegRight", additionalLifePercent < armorLifes[1]);
+		boneAnimation.HideBone("Armor_WingLeft", additionalLifePercent < armorLifes[0]);
+		boneAnimation.HideBone("Armor_WingRight", additionalLifePercent < armorLifes[0]);
 
-		var lifePercent2 = LifePercent;
-		boneAnimation.HideBone("Crack_1", lifePercent2 > 0.85f);
-		boneAnimation.HideBone("Crack_2", lifePercent2 > 0.7f);
-		boneAnimation.HideBone("Crack_3", lifePercent2 > 0.45f);
-		boneAnimation.HideBone("Crack_4", lifePercent2 > 0.3f);
-		boneAnimation.HideBone("Crack_5", lifePercent2 > 0.15f);
+		boneAnimation.HideBone("Crack_1", LifePercent > 0.85f);
+		boneAnimation.HideBone("Crack_2", LifePercent > 0.7f);
+		boneAnimation.HideBone("Crack_3", LifePercent > 0.45f);
+		boneAnimation.HideBone("Crack_4", LifePercent > 0.3f);
+		boneAnimation.HideBone("Crack_5", LifePercent > 0.15f);
 
 		for (int i = 0; i < armorLifes.Length; i++)
 		{
 			// An effect pair plays only when the shield fraction drops past a threshold. Going
 			// from 0.65 to 0.35 crosses 0.6 and 0.4, so effects 2 to 5 play.
-			if(lastAdditionalLifePercent> armorLifes[i] && armorLifes[i] >= lifePercent)
+			if(lastAdditionalLifePercent> armorLifes[i] && armorLifes[i] >= additionalLifePercent)
 			{
 				armorDestroyEffects[2 * i].Play();
 				armorDestroyEffects[2 * i + 1].Play();
 			}
 		}
 
-		lastAdditionalLifePercent = lifePercent;
+		lastAdditionalLifePercent = additionalLifePercent;
 	}
 
 	public override void ApplyDamage(float damage, bool isEggDamage = false)

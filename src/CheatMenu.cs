@@ -105,11 +105,11 @@ public class CheatMenu : MonoBehaviour
 
     void Killer()
     {
-        foreach (Enemy chameleon in Enemy.all)
+        foreach (Enemy enemy in Enemy.all)
         {
-            if (chameleon.IsDead)
+            if (enemy.IsDead)
                 continue;
-            chameleon.ApplyDamage(10f * BaseGameManager.Complexity);
+            enemy.ApplyDamage(10f * BaseGameManager.Complexity);
         }
     }
 }

@@ -67,7 +67,7 @@ public class FlyBoss : Boss
 		
 		stateMachine[IDLE].AddTriggersBefore(teleportTrigger).AddEntryActions(PlayAnimationAction(MOVE));
 		
-        var appearpath = iTweenPath.GetPath("Fly Appear");
+        var appearPath = iTweenPath.GetPath("Fly Appear");
 		stateMachine[MOVE].ClearActions().AddEntryActions(new Action[]
 		{
 			PlayAnimationAction(MOVE),
@@ -76,7 +76,7 @@ public class FlyBoss : Boss
 				startedMovement = true;
 				// The tween runs only along x, and OnArrived fires when it completes.
 				iTween.MoveTo(gameObject, iTween.Hash(       
-		            "path", appearpath,
+		            "path", appearPath,
 		            "speed", Speed,
 		            "movetopath", false,
 		            "axis", "x",
@@ -93,7 +93,7 @@ public class FlyBoss : Boss
 		})
 		.AddExitActions(new Action[]
 		{
-			new Action(SetNextAttackTime)
+			SetNextAttackTime
 		});
 		
 		eggPool = new ObjectPool<FlyEgg>(BaseGameManager.instance.gameObject, eggPrefab, 3);
@@ -145,14 +145,14 @@ public class FlyBoss : Boss
 		if (InState(TELEPORT) && triggerEvent.tag.Equals("Teleport"))
 		{
 			Vector3 destination;
-			var global = cachedTransform.position;
+			var previousPosition = cachedTransform.position;
 			// Rerolls until the new spot is at least teleportMinDistance away; the loop has no
 			// cap, so the range must be large enough to allow such a spot.
 			do
 			{
-				destination = new Vector3(Random.Range(-10f, 400f), Random.Range(-170f, 170f), global.z);
+				destination = new Vector3(Random.Range(-10f, 400f), Random.Range(-170f, 170f), previousPosition.z);
 			}
-			while (Vector3.Magnitude(destination - global) < teleportMinDistance);
+			while (Vector3.Magnitude(destination - previousPosition) < teleportMinDistance);
 
 			cachedTransform.position = destination;
 			
@@ -165,7 +165,7 @@ public class FlyBoss : Boss
 			egg.Setup(0);
 			// The egg appears 80 units below the boss's position before the teleport and one unit
 			// further back in depth.
-			egg.transform.position = global + new Vector3(0, -80, 1);
+			egg.transform.position = previousPosition + new Vector3(0, -80, 1);
 			
 			LevelGameManager.Instance.CheckScan(egg);
 		}

@@ -90,7 +90,7 @@ public class Formation : MonoBehaviour {
         return orientation < 0.5f ? Type.UpperColumn : Type.LowerColumn;
     }
     
-    public static List<SpawnInfo> SpawnFormation(Enemy prefab, Type formationType, int p0, int p1) {
+    public static List<SpawnInfo> SpawnFormation(Enemy prefab, Type formationType, int count, int width) {
         List<SpawnInfo> formation = null;
         switch(formationType) {
             case Type.Single: case Type.Center:
@@ -101,25 +101,25 @@ public class Formation : MonoBehaviour {
             case Type.Wedge:
                 // Wedge shapes are built by SpawnVerticalLine and column shapes by
                 // SpawnHorizontalLine; the names describe the spawn layout, not the method.
-                formation = SpawnVerticalLine(prefab, p0, p1, false, Part.Both);
+                formation = SpawnVerticalLine(prefab, count, width, false, Part.Both);
                 break;
             case Type.VerticalLine:
-                formation = SpawnHorizontalLine(prefab, p0, p1, false, Part.Both);
+                formation = SpawnHorizontalLine(prefab, count, width, false, Part.Both);
                 break;
             case Type.Slope:
-                formation = SpawnSlopeLine(prefab, p0, p1);
+                formation = SpawnSlopeLine(prefab, count, width);
                 break;
             case Type.InvertedWedge:
-                formation = SpawnVerticalLine(prefab, p0, p1, true, Part.Both);
+                formation = SpawnVerticalLine(prefab, count, width, true, Part.Both);
                 break;
             case Type.TwoColumns:
-                formation = SpawnHorizontalLine(prefab, p0, p1, true, Part.Both);
+                formation = SpawnHorizontalLine(prefab, count, width, true, Part.Both);
                 break;
             case Type.UpperColumn:
-                formation = SpawnHorizontalLine(prefab, p0, p1, true, Part.Upper);
+                formation = SpawnHorizontalLine(prefab, count, width, true, Part.Upper);
                 break;
             case Type.LowerColumn:
-                formation = SpawnHorizontalLine(prefab, p0, p1, true, Part.Lower);
+                formation = SpawnHorizontalLine(prefab, count, width, true, Part.Lower);
                 break;
         }
 
@@ -198,15 +198,15 @@ public class Formation : MonoBehaviour {
         var thicknessInterval = GetHorizontalDelay(prefab);
         // Non-inverted columns are spread slightly wider and offset by half a line so the two
         // halves straddle the centre.
-        var delayOffset = inverted ? 0f : lineInterval / (2 * count + 1);
+        var lineOffset = inverted ? 0f : lineInterval / (2 * count + 1);
         var formation = new List<SpawnInfo>();
         for(var t = 0; t < thickness; t++) {
             var startDelay = t * thicknessInterval;
             for(var i = 0; i < count; i++) {
                 if(part == Part.Upper || part == Part.Both)
-                    formation.Add(new SpawnInfo(prefab, startDelay, (lineInterval + delayOffset) * (inverted ? prefab.maxFormationCount - i : i + 0.5f)));
+                    formation.Add(new SpawnInfo(prefab, startDelay, (lineInterval + lineOffset) * (inverted ? prefab.maxFormationCount - i : i + 0.5f)));
                 if(part == Part.Lower || part == Part.Both)
-                    formation.Add(new SpawnInfo(prefab, startDelay, -(lineInterval + delayOffset) * (inverted ? prefab.maxFormationCount - i : i + 0.5f)));
+                    formation.Add(new SpawnInfo(prefab, startDelay, -(lineInterval + lineOffset) * (inverted ? prefab.maxFormationCount - i : i + 0.5f)));
             }
         }
         return formation;

@@ -22,7 +22,7 @@ public class LevelGameManager : BaseGameManager {
 		get {
 			// With totalCount at zero the ratio is NaN or infinite; Clamp01 keeps finite results
 			// in 0..1.
-			return Mathf.Clamp01((float)killed / (float)totalCount);
+			return Mathf.Clamp01((float)killed / totalCount);
 		}
 	}
 	protected LevelSpawn Spawn {
@@ -175,31 +175,30 @@ public class LevelGameManager : BaseGameManager {
 				return StarCountOverride;
 			}
 			var spawned = Elixir.spawned;
-			// taken counts elixir that was not picked up, despite its name.
-			var taken = Elixir.spawned - Elixir.taken;
+			var missed = Elixir.spawned - Elixir.taken;
 			// Levels below 5 allow more missed elixir: with 40 spawned, 3 stars need at most 4
 			// missed, 2 stars at most 12 and 1 star at most 20.
 			if (Level.progressLevel < 5) {
-				if (taken > spawned * 0.5f) {
+				if (missed > spawned * 0.5f) {
 					return 0;
 				}
-				if (taken > Mathf.Max(6, spawned * 0.30f)) {
+				if (missed > Mathf.Max(6, spawned * 0.30f)) {
 					return 1;
 				}
-				if (taken > Mathf.Max(3, spawned * 0.10f)) {
+				if (missed > Mathf.Max(3, spawned * 0.10f)) {
 					return 2;
 				}
 				return 3;
 			}
-			if (taken > spawned * 0.5f) {
+			if (missed > spawned * 0.5f) {
 				return 0;
 			}
 			// From level 5 on, with 40 spawned, 3 stars need at most 2 missed, 2 stars at most 8
 			// and 1 star at most 20.
-			if (taken > Mathf.Max(4, spawned * 0.20f)) {
+			if (missed > Mathf.Max(4, spawned * 0.20f)) {
 				return 1;
 			}
-			if (taken > Mathf.Max(2, spawned * 0.05f)) {
+			if (missed > Mathf.Max(2, spawned * 0.05f)) {
 				return 2;
 			}
 			return 3;

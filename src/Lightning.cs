@@ -86,14 +86,14 @@ public class Lightning : PowerDragDrop
                 Destroy(lightning, 4f);
                 return;
             }
-            var enemyPostition = enemy.transform.position;
+            var enemyPosition = enemy.transform.position;
             foreach(var p in particleSystems)
-                p.startRotation = Mathf.PI / 2 - Util.Angle(enemyPostition - cachedTransform.position);
+                p.startRotation = Mathf.PI / 2 - Util.Angle(enemyPosition - cachedTransform.position);
 
-            var distance = (enemyPostition - cachedTransform.position).magnitude;
+            var distance = (enemyPosition - cachedTransform.position).magnitude;
             // Travel time is distance/20000, e.g. 0.0175 s for 350 units, after a 0.15 s delay;
             // arrival starts the next hop.
-            LeanTween.move(lightning, enemyPostition, distance / 20000).setDelay(0.15f).setOnComplete(() => NextJump(powerEffect));
+            LeanTween.move(lightning, enemyPosition, distance / 20000).setDelay(0.15f).setOnComplete(() => NextJump(powerEffect));
             AudioManager.PlayShot(powerEffect.jumpSound, SoundGroup.None);
         }
     }

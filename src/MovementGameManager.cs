@@ -93,28 +93,28 @@ public class MovementGameManager : BaseGameManager
             }
         }
 
-        joystick.JoystickMovedEvent += delegate(Vector3 moveVctor)
+        joystick.JoystickMovedEvent += delegate(Vector3 moveVector)
         {
             // Only steers while the finger is held and neither the UI, the global time nor this
             // mode is paused.
             if (!UIBlocker.blocked && Input.GetMouseButton(0) && !TimeManager.IsPaused && !isPaused)
             {
                 float currentPosition = Base.Root.position.y;
-                float targetPosition = 1f * WorldRoot.H / 2 * moveVctor.y;
-                float maxPosition = 1f * WorldRoot.H / 2;
+                float targetPosition = WorldRoot.H / 2 * moveVector.y;
+                float maxPosition = WorldRoot.H / 2;
 
                 // Signed distance from the ship to the joystick target, with the target clamped to
                 // half the screen height.
                 float posDifference = Mathf.Clamp(targetPosition, -maxPosition, maxPosition) - currentPosition;
 
-                const float bulletsFreqDschangeOnMove = 0.3f;
+                const float distanceShare = 0.3f;
                 const float defaultStepValue = 600f;
 
                 // Base step of 600 units per second, scaled per frame.
                 float step = defaultStepValue * Time.deltaTime;
 
                 float curDirectionMove = Mathf.Abs(movedInDirection);
-                float calcMove = bulletsFreqDschangeOnMove * Mathf.Abs(posDifference);
+                float calcMove = distanceShare * Mathf.Abs(posDifference);
                 // The smaller of 30% of the remaining distance and how far the ship already
                 // travelled this way, so both starting and arriving ease the speed.
                 float move = Mathf.Min(calcMove, curDirectionMove);
@@ -134,7 +134,7 @@ public class MovementGameManager : BaseGameManager
                         step *= k * k;
                     }
                 }
-                else if (calcMove > 200f * bulletsFreqDschangeOnMove)
+                else if (calcMove > 200f * distanceShare)
                 {
                     step *= 2f;
                 }
@@ -316,13 +316,13 @@ public class MovementGameManager : BaseGameManager
     protected override exSprite LoadBackground()
     {
         // Background is tiled across the whole level length, 1.5 times over, plus 10 extra tiles.
-        int iner = Mathf.RoundToInt(Level.Duration * Level.speed / WorldRoot.W * 1.5f) + 10;
+        int tileCount = Mathf.RoundToInt(Level.Duration * Level.speed / WorldRoot.W * 1.5f) + 10;
 
         var sprite = base.LoadBackground();
-        sprite.width *= iner;
+        sprite.width *= tileCount;
         // Left edge of the stretched sprite sits at the left screen edge.
         sprite.transform.position = new Vector3(sprite.width / 2 - WorldRoot.W / 2, 0, 50);
-        sprite.GetComponent<Renderer>().material.mainTextureScale = new Vector2(iner, 1);
+        sprite.GetComponent<Renderer>().material.mainTextureScale = new Vector2(tileCount, 1);
         
         return sprite;
     }

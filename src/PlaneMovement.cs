@@ -70,15 +70,15 @@ public class PlaneMovement : Base
         CancelInvoke("ResetTrailColor");
         if(life > 0f)
         {
-            var shift = gameObject.transform.localPosition.x;
+            var shift = transform.localPosition.x;
             // Knockback time grows with the current x offset. At x = 0 it is 0.1 s, and at x = -15
             // it is 0.05 s, so an already pushed plane moves back faster.
-            var newTime = (30f + shift) / 30f * 0.1f;
+            var knockbackTime = (30f + shift) / 30f * 0.1f;
 
-            LeanTween.moveLocalX(gameObject, -30f, newTime).setEase(LeanTweenType.easeOutCubic);
+            LeanTween.moveLocalX(gameObject, -30f, knockbackTime).setEase(LeanTweenType.easeOutCubic);
             // The return tween is delayed until 0.1 s after the knockback ends, so the two tweens
             // do not fight over x.
-            LeanTween.moveLocalX(gameObject, 0f, 0.6f).setDelay(newTime + 0.1f).setEase(LeanTweenType.easeOutCubic);
+            LeanTween.moveLocalX(gameObject, 0f, 0.6f).setDelay(knockbackTime + 0.1f).setEase(LeanTweenType.easeOutCubic);
             Invoke("ResetTrailColor", 0.5f);
         }
     }

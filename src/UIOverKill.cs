@@ -16,38 +16,38 @@ public class UIOverKill : MonoBehaviour
 
     public void Show(int killCount)
     {
-        string ovk = null;
-        int stg = 0;
+        string stageName = null;
+        int stage = 0;
 
-        if (killCount > 9)     { ovk = "GoodJob";     stg = 1; }
-        if (killCount > 14)    { ovk = "Brutal";      stg = 2; }
-        if (killCount > 19)    { ovk = "KillingSpree"; stg = 3; }
-        if (killCount > 29)    { ovk = "Unstopable";  stg = 4; }
-        if (killCount > 39)    { ovk = "MonsterKill"; stg = 5; }
-        if (killCount > 49)    { ovk = "Insane";      stg = 6; }
-        if (killCount > 59)    { ovk = "Rampage";     stg = 7; }
-        if (killCount > 69)    { ovk = "Godlike";     stg = 8; }
+        if (killCount > 9)     { stageName = "GoodJob";     stage = 1; }
+        if (killCount > 14)    { stageName = "Brutal";      stage = 2; }
+        if (killCount > 19)    { stageName = "KillingSpree"; stage = 3; }
+        if (killCount > 29)    { stageName = "Unstopable";  stage = 4; }
+        if (killCount > 39)    { stageName = "MonsterKill"; stage = 5; }
+        if (killCount > 49)    { stageName = "Insane";      stage = 6; }
+        if (killCount > 59)    { stageName = "Rampage";     stage = 7; }
+        if (killCount > 69)    { stageName = "Godlike";     stage = 8; }
 
-        if (ovk == null || stg <= stageIndex)
+        if (stageName == null || stage <= stageIndex)
             return;
 
-        stageIndex = stg;
+        stageIndex = stage;
 
         foreach (AudioClip clip in voices)
-            if (clip.name.Equals(ovk))
+            if (clip.name.Equals(stageName))
             {
                 AudioManager.StopById(soundId);
                 soundId = AudioManager.Play(clip);
                 break;
             }
 
-        sprite.spriteName = ovk;
+        sprite.spriteName = stageName;
         sprite.MakePixelPerfect();
 
-        foreach (UITweener prts in tweens)
+        foreach (UITweener tween in tweens)
         {
-            prts.ResetToBeginning();
-            prts.PlayForward();
+            tween.ResetToBeginning();
+            tween.PlayForward();
         }
     }
 }

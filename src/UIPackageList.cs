@@ -15,12 +15,12 @@ public class UIPackageList : MonoBehaviour
 
         foreach (var package in System.Enum.GetValues(typeof(BuyPackage)))
         {
-            UIPackage pac = NGUITools.AddChild(grid.gameObject, packagePrefab).GetComponent<UIPackage>();
-            pac.name = "Package #" + (++i).ToString("00");
-            pac.Set((BuyPackage)(int)package);
+            UIPackage uiPackage = NGUITools.AddChild(grid.gameObject, packagePrefab).GetComponent<UIPackage>();
+            uiPackage.name = "Package #" + (++i).ToString("00");
+            uiPackage.Set((BuyPackage)package);
             if (i == 2 || i == 5 || i == 6 || i == 7)
             {
-                foreach (Transform child in pac.transform)
+                foreach (Transform child in uiPackage.transform)
                     child.localPosition += new Vector3(0, -10, 0);
             }
         }

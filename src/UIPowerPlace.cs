@@ -17,13 +17,13 @@ public class UIPowerPlace : GameStart
 
 	public override void Init ()
 	{
-		string pow = AccountState.GetPower(index);
+		string powerId = AccountState.GetPower(index);
 
 		// A locked slot shows its lock and premium mark even when a power is stored in it.
 		backIcon.spriteName = AccountState.IsLocked(index) ? "locked" : "empty";
 		premium.SetActive(AccountState.IsLocked(index));
 
-		if (pow == null || AccountState.IsLocked(index))
+		if (powerId == null || AccountState.IsLocked(index))
 		{
 			powerIcon.gameObject.SetActive(false);
 			return;
@@ -31,7 +31,7 @@ public class UIPowerPlace : GameStart
 		else
 		{
 			powerIcon.gameObject.SetActive(true);
-			UIPowerButton.SetIcon(powerIcon, pow, true);
+			UIPowerButton.SetIcon(powerIcon, powerId, true);
 		}
 
 	}
