@@ -56,16 +56,16 @@ public class Bolt : PowerDragDrop
 
     void CreateLaunch(float y)
     {
-        var bolt = Instantiate(boltLaunchPrefab, new Vector3(WorldRoot.Left + 202, y, 0), Quaternion.identity) as GameObject;
+        var bolt = Instantiate(boltLaunchPrefab, new Vector3(WorldRoot.Left + WorldRoot.BW, y, 0), Quaternion.identity) as GameObject;
         Destroy(bolt, 4f);
     }
 
     void CreateBolt(float y)
     {
         GameObject bolt = NGUITools.AddChild(gameObject, boltRocketPrefab);
-        bolt.transform.localPosition = new Vector3(WorldRoot.Left + 202, y, 0);
+        bolt.transform.localPosition = new Vector3(WorldRoot.Left + WorldRoot.BW, y, 0);
         // The rocket flies past the right edge of the world before it is destroyed.
-        LeanTween.moveX(bolt, WorldRoot.Right + 400 + 202, 1.2f);
+        LeanTween.moveX(bolt, WorldRoot.Right + 400 + WorldRoot.BW, 1.2f);
         Destroy(bolt, 4f);
     }
 }

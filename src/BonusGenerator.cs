@@ -27,7 +27,7 @@ public class DropRate : BaseDropRate
 
 public class BonusGenerator : MonoBehaviour
 {
-    const float slowDuration = 20.0f;
+    const float rightMargin = 20.0f;
     const float slowDownRate = 0.5f;
     private const float textOffset = 15;
 
@@ -164,7 +164,7 @@ public class BonusGenerator : MonoBehaviour
             case DropType.Elixir:
                 // The elixir skips the throw and message; its z sits 5 units in front of the
                 // enemy.
-                PlaceDrop(gameObject, prefab, enemy, -5f + bonusZ);
+                PlaceDrop(gameObject, prefab, enemy, WorldRoot.elixirLayer + bonusZ);
                 break;
             default:
                 Debug.LogError("Unknown drop: " + type);
@@ -174,9 +174,7 @@ public class BonusGenerator : MonoBehaviour
 
     void DropItem(Enemy enemy, GameObject prefab, string message, Color color, float bonusZ, OnTake onTake)
     {
-        // The constant slowDuration (20) is used here as a z offset, and also as a right-edge
-        // margin in ThrowDrop.
-        Drop drop = PlaceDrop(gameObject, prefab, enemy, slowDuration + bonusZ);
+        Drop drop = PlaceDrop(gameObject, prefab, enemy, WorldRoot.dropLayer + bonusZ);
 
         bool isBoss = EnumHelper.GetClass(enemy.type) == MobClass.Boss;
         // A drop that has no room to land on screen is destroyed instead of shown.
@@ -242,14 +240,14 @@ public class BonusGenerator : MonoBehaviour
         else
         {
             // Otherwise the drop lands 94-100% of the distance to the left or right, clamped to
-            // the screen; 202 is the left margin also used by Bolt.
+            // the screen; the ship's width is kept clear on the left.
             var rangeX0 = new Range(
-                Mathf.Max(-1.0f * totalDistance, WorldRoot.Left + 202 - dropPosition.x),
-                Mathf.Min(-0.94f * totalDistance, WorldRoot.Right - dropPosition.x - slowDuration)
+                Mathf.Max(-1.0f * totalDistance, WorldRoot.Left + WorldRoot.BW - dropPosition.x),
+                Mathf.Min(-0.94f * totalDistance, WorldRoot.Right - dropPosition.x - rightMargin)
             );
             var rangeX1 = new Range(
-                Mathf.Max(0.94f * totalDistance, WorldRoot.Left + 202 - dropPosition.x),
-                Mathf.Min(1.0f * totalDistance, WorldRoot.Right - dropPosition.x - slowDuration)
+                Mathf.Max(0.94f * totalDistance, WorldRoot.Left + WorldRoot.BW - dropPosition.x),
+                Mathf.Min(1.0f * totalDistance, WorldRoot.Right - dropPosition.x - rightMargin)
             );
             if (!rangeX0.IsValid && !rangeX1.IsValid)
             {

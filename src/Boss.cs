@@ -35,9 +35,7 @@ public class WormBoss : Boss
 
 	protected override bool CanAttack()
 	{
-		// Uses the literal 12 rather than attackCooldown, so changing the constant alone does not
-		// change the cooldown.
-		return lastAttackTime + 12f < Time.time;
+		return lastAttackTime + attackCooldown < Time.time;
 	}
 
 	protected override bool NeedMove()

@@ -158,8 +158,8 @@ public class FrogBoss : Boss
 	bool BadForHealing(Enemy enemy)
 	{
 		// Excludes dead mobs, kamikadze, the boss itself and mobs still being born, as well as any
-		// enemy whose x exceeds healCooldown.
-		return enemy.cachedTransform.position.x > healCooldown || enemy.IsDead || enemy is Kamikadze || enemy == this || enemy.InState(BIRTH);
+		// enemy whose x exceeds 20.
+		return enemy.cachedTransform.position.x > 20f || enemy.IsDead || enemy is Kamikadze || enemy == this || enemy.InState(BIRTH);
 	}
 	
 	int GetCountOfMobs()

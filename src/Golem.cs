@@ -17,7 +17,7 @@ public class Golem : MeleeEnemy
 	protected override void GotHitEffect(Bullet bullet, Vector3 position)
 	{
 		// The hit effect is pushed 10 units toward the camera so it draws over the golem.
-		gotHitEffectTransform.position = position + new Vector3(0, 0, -10);
+		gotHitEffectTransform.position = position + new Vector3(0, 0, WorldRoot.gotHitLayer);
 		gotHitEffectParticles.Emit(4);
 	}
 }

@@ -38,7 +38,7 @@ public class WorldRoot : MonoBehaviour
 	{
 		get
 		{
-			float currentAspect = (float)Screen.width / (float)Screen.height;
+			float currentAspect = (float)Screen.width / Screen.height;
 			float originAspect = W / H;
 			return originAspect / currentAspect;
 		}
@@ -59,8 +59,8 @@ public class WorldRoot : MonoBehaviour
 	[ContextMenu("Set Screen")]
 	void SetScreen()
 	{
-		// 270 is half of H, so on the design aspect the camera shows exactly 540 units tall.
-		mainCamera.orthographicSize = 270 * AspectCorrection;
+		// Top is half of H, so on the design aspect the camera shows exactly H units tall.
+		mainCamera.orthographicSize = Top * AspectCorrection;
 	}
 
 	public static GameObject CreateEffect(Vector3 position, GameObject effectPrefab, float duration = 5)
