@@ -143,6 +143,6 @@ public abstract class BasePlayerFireSystem : FireSystem
 		// 30.
 		float bulletsPerScreen = Mathf.Max(1f, WorldRoot.W / GetBulletSpeed()) * 1.5f;
 		float minimumTime = Mathf.Min(1f, GetBulletInterval());
-		return Mathf.CeilToInt(1f * bulletsPerScreen / minimumTime);
+		return Mathf.CeilToInt(bulletsPerScreen / minimumTime);
 	}
 }

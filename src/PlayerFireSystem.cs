@@ -22,7 +22,7 @@ public class PlayerFireSystem : BasePlayerFireSystem {
 			}
 			isTouching = true;
 			// Z is dropped before normalizing so the aim lies in the 2D plane.
-			SetDirection ((Util.TruncZ (worldTouchPosition - transform.position)).normalized);
+			SetDirection (Util.TruncZ (worldTouchPosition - transform.position).normalized);
 			lastTouchPos = worldTouchPosition;
 			StartFire ();
 			// Only the first accepted touch steers the gun.

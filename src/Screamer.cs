@@ -50,7 +50,7 @@ public class Screamer : RangeEnemy
 	{
 		base.Setup(y);
 
-        var startRot = Mathf.PI * (UnityEngine.Random.value);
+        var startRot = Mathf.PI * UnityEngine.Random.value;
 
         if (LevelGameManager.Instance != null 
             && LevelGameManager.Level.progressLevel == 13 

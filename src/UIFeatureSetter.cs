@@ -46,7 +46,7 @@ public class UIFeatureSetter : GameStart
 		cost.text = feature.NextCost.ToString();
 		levelLabel.text = String.Format("{0}/{1}", feature.Level, feature.MaxLevel);
 		// Fill is Level over MaxLevel, e.g. level 2 of 5 gives 0.4.
-		levelBar.value = (float)feature.Level / (float)feature.MaxLevel;
+		levelBar.value = (float)feature.Level / feature.MaxLevel;
 		levelBar.gameObject.SetActive(IsSkillUsable);
 		// Hiding the button at max level keeps further upgrades from being offered.
 		upgradeButton.SetActive(!feature.IsMaxLevel);
